@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class StageBlock
+{
+    public List<int> listBlock;
+    public List<GameObject> listBlockInfo;
+
+    public StageBlock()
+    {
+        listBlock = new List<int>();
+        listBlockInfo = new List<GameObject>();
+    }
+
+    public void AddBlockType(params object[] blockType)
+    {
+        for (int i = 0; i < blockType.Length; i++)
+        {
+            int[] start;
+
+            start = (int[])blockType[i];
+
+            for (int j = 0; j < start.GetLength(0); j++)
+            {
+                listBlock.Add(start[j]);
+            }
+        }
+    }
+
+    public void AddRandomBlcokType(int count, params object[] blockType)
+    {
+        int length = blockType.Length;
+
+        for (int i = 0; i < count; i++)
+        {
+            int random = Random.Range(0, length);
+
+            int[] start;
+
+            start = (int[])blockType[random];
+
+            for (int j = 0; j < start.Length; j++)
+            {
+                listBlock.Add(start[j]);
+            }
+        }
+    }
+}
