@@ -200,7 +200,7 @@ public class BackKeyMgr : MonoBehaviour {
             Singleton<GameData>.Instance.SelectPet = Singleton<UserData>.Instance.selectedPetID;
 
             // With no pet selected there is no pet animation to restore.
-            if (Singleton<GameData>.Instance.SelectPet != Pet.NONE)
+            if (Singleton<GameData>.Instance.SelectPet != GameData.PET_ID.PET_EMPTY)
             {
                 Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Pet.GetComponent<PetMove>().anim.Play(Singleton<GameData>.Instance.PetPath[Singleton<GameData>.Instance.SelectPet].aniIdle);
             }

@@ -28,7 +28,7 @@ public class CameraMove : MonoBehaviour {
 			return;
 		}
 		
-		if(Singleton<GameData>.Instance.UIScene == GameData.UI_SCENE.UI_EMPTY){
+		if(Singleton<GameData>.Instance.UIScene == GameData.UI_SCENE.UI_START){
 			// The offset keeps the camera 2.5 units above the player and 10 units back along z.
 			transform.position = objPlayer.transform.position + new Vector3(0,2.5f,-10);
 		}else if(Singleton<GameData>.Instance.UIScene == GameData.UI_SCENE.UI_GAMEING){

@@ -365,7 +365,7 @@ public class CharacterShopManager : MonoBehaviour
     {
         ShopName.SetActive(true);
         //이름 수정 KR, TCH, SCH, JP    
-        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KR ||
+        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN ||
             Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_CHINESE_SCH ||
             Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_CHINESE_TCH ||
             Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_JAPANESE
@@ -544,7 +544,7 @@ public class CharacterShopManager : MonoBehaviour
                         shopSpecialUp.transform.localScale = new Vector3(3.0f, 3.0f, 1.0f);
                     }
                        
-                    if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KR )
+                    if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN )
                         shopSpecialText.spriteName = "ui_special_button_ko";
                     else
                         shopSpecialText.spriteName = "ui_special_button_en";
@@ -552,7 +552,7 @@ public class CharacterShopManager : MonoBehaviour
                 }
                 else if(charInfo.unlockType == GameData.UNLOCK_TYPE.GEM && charInfo.specialType == GameData.CHAR_SPECIAL_TYPE.DOUBLE_PET)
                 {
-                    if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KR )
+                    if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN )
                         shopSpecialAbilityKorean.SetActive(true);
                     else
                         shopSpecialAbilityEnglish.SetActive(true);
@@ -575,7 +575,7 @@ public class CharacterShopManager : MonoBehaviour
                 
                 // INIT and PVP characters cannot be bought; they unlock only by meeting their
                 // condition, so the button shows the lock sprite.
-                if ((charInfo.unlockType == GameData.UNLOCK_TYPE.INIT || charInfo.unlockType == GameData.UNLOCK_TYPE.PVP))
+                if ((charInfo.unlockType == GameData.UNLOCK_TYPE.BEST || charInfo.unlockType == GameData.UNLOCK_TYPE.PVP))
                 {
                     GameObject.Find("select").GetComponent<UISprite>().spriteName = "ui_button_select_lock";
                 }
@@ -594,7 +594,7 @@ public class CharacterShopManager : MonoBehaviour
                     
                     if (charInfo.specialType == GameData.CHAR_SPECIAL_TYPE.DOUBLE_PET)
                     {
-                        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KR)
+                        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
                             shopSpecialAbilityKorean.SetActive(true);
                         else
                             shopSpecialAbilityEnglish.SetActive(true);
@@ -633,7 +633,7 @@ public class CharacterShopManager : MonoBehaviour
                             shopSpecialUp.transform.localScale = new Vector3(3.0f, 3.0f, 1.0f);
                         }
                        
-                        if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KR )
+                        if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN )
                          shopSpecialText.spriteName = "ui_special_button_ko";
                         else
                          shopSpecialText.spriteName = "ui_special_button_en";
@@ -649,7 +649,7 @@ public class CharacterShopManager : MonoBehaviour
                 // condition.
                 bSelect = false;
 
-                if (charInfo.unlockType == GameData.UNLOCK_TYPE.INIT)
+                if (charInfo.unlockType == GameData.UNLOCK_TYPE.BEST)
                 {
                     GameObject.Find("shopDownCondition").GetComponent<UISprite>().spriteName = "ui_shop_down_best";
                     // For INIT, the best count is placed in the "buy_total" label next to the
@@ -880,7 +880,7 @@ public class CharacterShopManager : MonoBehaviour
         
         if(_initActiveBuyButton()) return;
 
-        // Steps back past inactive characters. CHAR_NON and CHAR_NUM always count as active, which
+        // Steps back past inactive characters. CHAR_NON and CHAR_MAX always count as active, which
         // is what ends the loop. The wrap check only runs after the loop, so sequence 76, the
         // "coming soon" slot, becomes the target once the sequence drops below 1.
         _characterSequence--;
@@ -901,14 +901,14 @@ public class CharacterShopManager : MonoBehaviour
     }
 
     /// <summary>
-    /// CHAR_NON and CHAR_NUM have no isActive flag to read, so they are treated as always
+    /// CHAR_NON and CHAR_MAX have no isActive flag to read, so they are treated as always
     /// browsable. This also guarantees the left and right scanning loops can stop.
     /// </summary>
     private bool _isActiveCharacter(int sequence)
     {
         GameData.CHAR_ID charID = getCharacterID(sequence);
         
-        if (charID == GameData.CHAR_ID.CHAR_NON || charID == GameData.CHAR_ID.CHAR_NUM)
+        if (charID == GameData.CHAR_ID.CHAR_NON || charID == GameData.CHAR_ID.CHAR_MAX)
             return true;
 
         return Singleton<GameData>.Instance.CharacterPath[charID].isActive;

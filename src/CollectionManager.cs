@@ -194,7 +194,7 @@ public class CollectionManager : MonoBehaviour {
         {
             GameData.PET_ID petID = (GameData.PET_ID)i;
 
-            if (petID == GameData.PET_ID.PET_TUTORIAL || petID == GameData.PET_ID.PET_NON || petID == GameData.PET_ID.PET_MAX)
+            if (petID == GameData.PET_ID.PET_EMPTY || petID == GameData.PET_ID.PET_NON || petID == GameData.PET_ID.PET_MAX)
                 continue;
 
             if (Singleton<GameData>.Instance.getIsUnlockPet(petID))
@@ -204,7 +204,7 @@ public class CollectionManager : MonoBehaviour {
         }
 
         // 한국어 외에는 러키펫이 없으므로
-        if (Singleton<LanguageMgr>.Instance.LanguageType != LanguageMgr.LanguageCodeType.KOR)
+        if (Singleton<LanguageMgr>.Instance.LanguageType != LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
             allCount--;
 
         string countStr = nowCount.ToString() + "/" + allCount.ToString();
@@ -402,7 +402,7 @@ public class CollectionManager : MonoBehaviour {
                 GameData.PET_ID petID = (GameData.PET_ID)i;
 
                 if (petID == GameData.PET_ID.PET_NON || petID == GameData.PET_ID.PET_MAX
-                    || (Singleton<LanguageMgr>.Instance.LanguageType != LanguageMgr.LanguageCodeType.KOR && petID == GameData.PET_ID.PET_RAIKY))
+                    || (Singleton<LanguageMgr>.Instance.LanguageType != LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN && petID == GameData.PET_ID.PET_RAIKY))
                 {
                     CollectionInfoList[collectionIndex].iconObject.SetActive(false);
 

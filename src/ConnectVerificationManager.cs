@@ -17,7 +17,7 @@ public class ConnectVerificationManager : MonoBehaviour {
         
         string text = string.Empty;
         
-        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LanguageCodeType.KOR)
+        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
             text = "결제 완료중 입니다.\n잠시만 기다려 주세요";
         else
             text = "Please wait";

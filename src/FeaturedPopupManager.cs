@@ -41,7 +41,7 @@ public class FeaturedPopupManager : MonoBehaviour
     private int _getFeaturedPrice(GameData.FEATURED_TYPE type)
     {
         int ret = 0;
-        if (type == GameData.FEATURED_TYPE.PET_GOLDENPIG)
+        if (type == GameData.FEATURED_TYPE.GOLD_PIG)
         {
             GameData.PetAniInfo info = Singleton<GameData>.Instance.PetPath[GameData.PET_ID.PET_GOLDENPIG];
             ret = info.price;
@@ -92,7 +92,7 @@ public class FeaturedPopupManager : MonoBehaviour
         featuredNameEn.SetActive(false);
         featuredNameKo.SetActive(false);
         
-        if (type == GameData.FEATURED_TYPE.PET_GOLDENPIG)
+        if (type == GameData.FEATURED_TYPE.GOLD_PIG)
         {
             if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
             {
@@ -181,7 +181,7 @@ public class FeaturedPopupManager : MonoBehaviour
 
             gemCountLabel.text = Singleton<UserData>.Instance.gemCount.ToString();
 
-            if (_type == GameData.FEATURED_TYPE.PET_GOLDENPIG)
+            if (_type == GameData.FEATURED_TYPE.GOLD_PIG)
             {
                 Singleton<UserData>.Instance.updatePetUnlock(GameData.PET_ID.PET_GOLDENPIG);
                 AnalyticsEventManager.getInstance().sendAnalyticsUseGem(GameData.ANALYTICS_USE_GEM.feature_goldpig);
@@ -231,7 +231,7 @@ public class FeaturedPopupManager : MonoBehaviour
             // it only touches singletons and other objects.
             onSelectCloseButton();
 
-            if (_type == GameData.FEATURED_TYPE.PET_GOLDENPIG)
+            if (_type == GameData.FEATURED_TYPE.GOLD_PIG)
             {
                 Singleton<GameData>.Instance.SelectPet = GameData.PET_ID.PET_GOLDENPIG;
                 Singleton<UserData>.Instance.selectedPetID = Singleton<GameData>.Instance.SelectPet;

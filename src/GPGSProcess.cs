@@ -104,7 +104,7 @@ public class GPGSProcess : MonoBehaviour
 						// Play data is sent only when the stair count has changed since the last
 						// send or the player has a continue state, which keeps network traffic
 						// down.
-						if (GPGSManager.getInstance().updateEnemyStairs != Singleton<GameData>.Instance.StaircaseCount || tempCT != GPGSManager.CONTINUE_TYPE.NONE)
+						if (GPGSManager.getInstance().updateEnemyStairs != Singleton<GameData>.Instance.StaircaseCount || tempCT != GPGSManager.CONTINUE_TYPE.CONTINUE)
 						{
 							GPGSManager.getInstance().sendPlayData();
 							GPGSManager.getInstance().updateEnemyStairs = Singleton<GameData>.Instance.StaircaseCount;

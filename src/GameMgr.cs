@@ -341,7 +341,7 @@ public class GameMgr : MonoBehaviour
 		Singleton<GameData>.Instance.BestScore = Singleton<UserData>.Instance.BestScore;
 
 		// 펫 비활성화
-		if( Singleton<UserData>.Instance.selectedPetID == GameData.PET_ID.PET_NONE )
+		if( Singleton<UserData>.Instance.selectedPetID == GameData.PET_ID.PET_EMPTY )
 		{
 			Pet.transform.renderer.enabled = false;
 		}
@@ -1770,7 +1770,7 @@ public class GameMgr : MonoBehaviour
 		{
 			// The animal character combines with any pet, yet returns false, so its pet stays
 			// visible.
-			if( petID != GameData.PET_ID.PET_NONE && !isRealTime )
+			if( petID != GameData.PET_ID.PET_EMPTY && !isRealTime )
 			{
 				Singleton<GameData>.Instance.CharacterPath[GameData.CHAR_ID.CHAR_ANIMAL].aniName.aniLeft = "animal2_left";
 				Singleton<GameData>.Instance.CharacterPath[GameData.CHAR_ID.CHAR_ANIMAL].aniName.aniRight = "animal2_right";
@@ -1802,6 +1802,9 @@ public class GameMgr : MonoBehaviour
 			{
 				Pet.SetActive( false );
 			}
+
+			// The first tap starts the run: the pre-run boosts are charged and applied here.
+			_checkUseGameItem();
 
 			// 게임 시작했음.
 			bStart = true;

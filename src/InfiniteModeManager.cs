@@ -42,7 +42,7 @@ public class InfiniteModeManager : MonoBehaviour
         dashHighPanel.SetActive(false);
 
         // Elevator boosts appear only in default mode and not on the bonus map.
-        if ((Singleton<GameData>.Instance.SelectMode == GameData.GAME_MODE.DEFAULT_MODE) && Singleton<GameData>.Instance.SelectMap != GameData.MAP_ID.MAP_BONUS)
+        if ((Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL) && Singleton<GameData>.Instance.SelectMap != GameData.MAP_ID.MAP_BONUS)
         {
             if (Singleton<UserData>.Instance.BestScore >= Singleton<GameData>.Instance.ELEVATOR_MIN_CONDITION)
             {

@@ -59,8 +59,8 @@ public class MissionCellManager : MonoBehaviour
 
 
 			//MissionInfo 세팅
-			GameData.CHAR_ID charID = GameData.CHAR_ID.CHAR_CASTEL;
-			GameData.MissionInfo tmpMissionInfo = new GameData.MissionInfo();
+			GameData.CHAR_ID charID = GameData.CHAR_ID.CHAR_SALESMAN;
+			GameData.MissionInfo tmpMissionInfo;
 
 			int nowLevel;
 			int nowCount;

@@ -14,14 +14,14 @@ public class PetMove : MonoBehaviour {
 		_petTransform = transform;
 		_aniIndex = 1;
 
-		if(Singleton<UserData>.Instance.selectedPetID != GameData.PET_ID.PET_NULL){
+		if(Singleton<UserData>.Instance.selectedPetID != GameData.PET_ID.PET_EMPTY){
 			string aniIdleName = Singleton<GameData>.Instance.PetPath[Singleton<GameData>.Instance.SelectPet].aniIdle;
 			anim.Play(aniIdleName);
 		}
 	}
 
 	public void petAnimation(bool isWalking){
-		if (Singleton<GameData>.Instance.Failed || Singleton<UserData>.Instance.selectedPetID == GameData.PET_ID.PET_NULL)
+		if (Singleton<GameData>.Instance.Failed || Singleton<UserData>.Instance.selectedPetID == GameData.PET_ID.PET_EMPTY)
 			return;
 
 		if(Singleton<GameData>.Instance.SelectPet == GameData.PET_ID.PET_CHAMELEON){
@@ -60,7 +60,7 @@ public class PetMove : MonoBehaviour {
 	}
 
 	public void setPosition(Vector3 pos, bool isTurn){
-		if(Singleton<UserData>.Instance.selectedPetID == GameData.PET_ID.PET_NULL)
+		if(Singleton<UserData>.Instance.selectedPetID == GameData.PET_ID.PET_EMPTY)
 			return;
 		
 		_petTransform.localPosition = pos;

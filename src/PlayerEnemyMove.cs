@@ -311,7 +311,7 @@ public class PlayerEnemyMove : MonoBehaviour
             {
                 // Once caught up, any non-NONE continue type from the last message means the
                 // opponent has ended.
-                if (_continueType != GPGSManager.CONTINUE_TYPE.NONE)
+                if (_continueType != GPGSManager.CONTINUE_TYPE.CONTINUE)
                 {
                     Debug.Log("GPGS PLAY ENEMY DROP ACTION !");
                     _isPlayDrop = true;
@@ -593,7 +593,7 @@ public class PlayerEnemyMove : MonoBehaviour
 
                 // Single mode uses the gauge value; other modes use the effect delay and reset it
                 // on every step, so the boosted effect needs steps no more than 0.17 s apart.
-                if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.SINGLE)
+                if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL)
                 {
                     if(fGuage >= 0.85)
                     {
@@ -677,7 +677,7 @@ public class PlayerEnemyMove : MonoBehaviour
 				{
 					_moveEffectIndex = 0;
 				}
-                if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.SINGLE)
+                if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL)
                 {
                     if(fGuage >= 0.85)
                     {

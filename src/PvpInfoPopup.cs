@@ -74,7 +74,7 @@ public class PvpInfoPopup : MonoBehaviour
         enemyShadowIcon.SetActive(true);
         
         // Korean shows a joining message; other languages leave the label empty.
-        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.KOREA )
+        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN )
             descriptionLabel.GetComponent<UILabel>().text = "상대방 입장 중...";
         else
             descriptionLabel.GetComponent<UILabel>().text = string.Empty;

@@ -12,7 +12,7 @@ public class RestoreManager : MonoBehaviour {
     /// </summary>
     public void showClosePopup() {
         savingText.SetActive( true );
-        if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.KO ) {
+        if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN ) {
             savingText.GetComponent<UISprite>().spriteName = "ui_saving_kr";
         } else {
             savingText.GetComponent<UISprite>().spriteName = "ui_saving_en";
@@ -28,7 +28,7 @@ public class RestoreManager : MonoBehaviour {
     /// </summary>
     public void runRestoreText() {
         restoreBg.SetActive( false );
-        if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.KO ) {
+        if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN ) {
             restoreAnimation.GetComponent<tk2dSpriteAnimator>().Play( "restore_kr" );
         } else {
             restoreAnimation.GetComponent<tk2dSpriteAnimator>().Play( "restore_en" );
@@ -39,7 +39,7 @@ public class RestoreManager : MonoBehaviour {
         restoreAnimation.SetActive( false );
         restoreBg.SetActive( true );
         // Any language other than Korean falls back to the English sprite.
-        if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.KO ) {
+        if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN ) {
             restoreText.GetComponent<UISprite>().spriteName = "ui_restore_kr_complete";
         } else {
             restoreText.GetComponent<UISprite>().spriteName = "ui_restore_en_complete";

@@ -500,7 +500,7 @@ public class ResultPopupManager : MonoBehaviour
 			);
 		  
 		// pre-DATA
-		if( Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.FREE && Singleton<GameData>.Instance.Score > 0)
+		if( Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL && Singleton<GameData>.Instance.Score > 0)
 		{
 			Singleton<UserData>.Instance.preScore = Singleton<GameData>.Instance.Score;
 			Singleton<UserData>.Instance.preCharID = Singleton<GameData>.Instance.SelectCharacter;
@@ -542,7 +542,7 @@ public class ResultPopupManager : MonoBehaviour
 		Singleton<UserData>.Instance.updatePetCount( Singleton<UserData>.Instance.selectedPetID, (nOldPetCount + nPetGetCount));
 		
 		// CONDITION
-		Singleton<UserData>.Instance.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_NORMAL]++;
+		Singleton<UserData>.Instance.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_SPECIAL]++;
 
 		Singleton<SaveData>.Instance.setData( SaveData.SAVE_DATA.CONDITION , Singleton<SaveData>.Instance.getDictionaryToString( Singleton<UserData>.Instance.conditionDictionary));
 		
@@ -686,7 +686,7 @@ public class ResultPopupManager : MonoBehaviour
 		
 		
 		// REVIEW 
-		if( (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.FREE && Singleton<GameData>.Instance.Score >= 100) ||
+		if( (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL && Singleton<GameData>.Instance.Score >= 100) ||
 		   (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.TIME_ATTACK && (int)(Singleton<GameData>.Instance.timeModeStartTime*100) <= 4200) ||
 		   (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.WAVE && Singleton<GameData>.Instance.Score >= 100) ||
 		   (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.THIEF && Singleton<UserData>.Instance.ThiefScore > 0 && (Singleton<UserData>.Instance.ThiefScore-1)%5==0) ||
@@ -714,7 +714,7 @@ public class ResultPopupManager : MonoBehaviour
 
 
 				// CHECK ROTATE
-				Singleton<UserData>.Instance.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_CHECK]++;
+				Singleton<UserData>.Instance.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_BEST]++;
 
 
 				if( isShowReviewPopup)
@@ -853,7 +853,7 @@ public class ResultPopupManager : MonoBehaviour
 			GameData.FEATURED_TYPE selectType = showItemList[nRandomItem];
 			
 			// CHECK GOLD PIG
-			if( selectType == GameData.FEATURED_TYPE.PET_GOLD && Singleton<GameData>.Instance.getIsUnlockPet(GameData.PET_ID.PET_GOLDENPIG))
+			if( selectType == GameData.FEATURED_TYPE.GOLD_PIG && Singleton<GameData>.Instance.getIsUnlockPet(GameData.PET_ID.PET_GOLDENPIG))
 			{
 				Debug.Log( "FEATURED HAVE ITEM GOLD PIG");
 				return false;
@@ -932,7 +932,7 @@ public class ResultPopupManager : MonoBehaviour
 				}
 				else
 				{
-                    if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.KOREAN)
+                    if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
                     {
                         if (Singleton<UserData>.Instance.inmobiAdCount % 2 == 0)
                         {
@@ -960,7 +960,7 @@ public class ResultPopupManager : MonoBehaviour
 			}
 			else
 			{
-				if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.KOREAN)
+				if( Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
 				{
 					// Korean users alternate between two networks on adCount. All other users
 					// always get the same interstitial.

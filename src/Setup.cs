@@ -422,7 +422,7 @@ public class Setup : MonoBehaviour
         Singleton<UserData>.Instance.isLoadInterstitialPopup = false;
         Singleton<UserData>.Instance.isLoadTnk = false;
 
-        if(Singleton<LanguageMgr>.Instance.LanguageType == AndroidPluginManager.LANGUAGE_TYPE.Korean)
+        if(Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
         {
             TnkAd.Plugin.Instance.prepareInterstitialAd("infinitestairs_start", "tnkhandler_start");
             TnkAd.Plugin.Instance.prepareInterstitialAd("infinitestairs_interstitial", "tnkhandler_interstitial");

@@ -465,7 +465,7 @@ class UISpriteMgr : MonoBehaviour
         {
             GameData.PET_ID petID = (GameData.PET_ID)i;
 
-            if(petID == GameData.PET_ID.PET_NON || petID == GameData.PET_ID.PET_NON || petID == GameData.PET_ID.PET_MAX)
+            if(petID == GameData.PET_ID.PET_EMPTY || petID == GameData.PET_ID.PET_NON || petID == GameData.PET_ID.PET_MAX)
             {
                 continue;
             }
@@ -887,7 +887,7 @@ class UISpriteMgr : MonoBehaviour
         SelectModeUI.SetActive(true);
         GameObject.Find("modeCoin").GetComponent<UILabel>().text = Singleton<UserData>.Instance.coinCount.ToString();
         GameObject.Find("mode_gem").GetComponent<UILabel>().text = Singleton<UserData>.Instance.gemCount.ToString();
-        if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NOMAL)
+        if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL)
         {
             selectModeIcon.SetActive(false);
         }
@@ -939,7 +939,7 @@ class UISpriteMgr : MonoBehaviour
 
         mainPvpPanel.SetActive(false);
 
-        if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NOMAL) 
+        if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL) 
         {
             selectModeIcon.SetActive(false);
         }
@@ -985,13 +985,25 @@ class UISpriteMgr : MonoBehaviour
 		MainUIGem.GetComponent<UILabel>().text = Singleton<UserData>.Instance.gemCount.ToString();
 
         // The pet renderer is hidden when no pet is selected, but the pet object stays.
-        if(Singleton<UserData>.Instance.selectedPetID == GameData.PET_ID.PET_NON)
+        if(Singleton<UserData>.Instance.selectedPetID == GameData.PET_ID.PET_EMPTY)
         {
             Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Pet.transform.renderer.enabled = false;
         }
         else
         {
             Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Pet.transform.renderer.enabled = true;
+        }
+
+        // The first main screen of a new day shows the next of the seven attendance days.
+        int today = Singleton<GameData>.Instance.getNowDay();
+        if (Singleton<UserData>.Instance.attendDate != today)
+        {
+            Singleton<UserData>.Instance.attendDate = today;
+            Singleton<UserData>.Instance.attendCount = Singleton<UserData>.Instance.attendCount % 7 + 1;
+            Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.ATTEND_DATE, today.ToString());
+            Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.ATTEND_COUNT, Singleton<UserData>.Instance.attendCount.ToString());
+            Singleton<SaveData>.Instance.updateSaveData();
+            AttendPopupUI.GetComponent<AttendPopupManager>().showPopup(Singleton<UserData>.Instance.attendCount);
         }
     }
     public void hideMultipleCoinUI()
@@ -1659,7 +1671,7 @@ class UISpriteMgr : MonoBehaviour
             // If the random pick is an item the player already owns, the slot is given up rather
             // than picking again. showAdsCount stays the same, so the same slot check runs on the
             // next ad.
-            if(type == GameData.FEATURED_TYPE.PET_GOLD && Singleton<GameData>.Instance.getIsUnlockPet(GameData.PET_ID.PET_GOLDENPIG))
+            if(type == GameData.FEATURED_TYPE.GOLD_PIG && Singleton<GameData>.Instance.getIsUnlockPet(GameData.PET_ID.PET_GOLDENPIG))
             {
                 Debug.Log("FEATURED HAVE ITEM GOLD PIG");
                 return false;
@@ -1727,7 +1739,7 @@ class UISpriteMgr : MonoBehaviour
     {
         ShopUI.SetActive(true);
 
-        if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NOMAL) 
+        if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL) 
         {
             selectModeIcon.SetActive(false);
             characterShopCollection.transform.localPosition = new Vector3(-260, 90, 1);
@@ -1775,7 +1787,7 @@ class UISpriteMgr : MonoBehaviour
             GameObject.Find("petCollectionNew").GetComponent<UISprite>().enabled = true;
         }
 
-        if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NOMAL) 
+        if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL) 
         {
             selectModeIcon.SetActive(false);
             petShopCollection.transform.localPosition = new Vector3(-260, 90, 0);
@@ -1817,7 +1829,7 @@ class UISpriteMgr : MonoBehaviour
     {		
 		MapShopUI.SetActive(true);
 
-        if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NOMAL) 
+        if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL) 
         {
             selectModeIcon.SetActive(false);
         }
@@ -2282,7 +2294,7 @@ class UISpriteMgr : MonoBehaviour
 
     public void showAndroidOfferwall(GameData.OFFERWALL_TYPE offerwallType)
     {
-        if(offerwallType == GameData.OFFERWALL_TYPE.TNKFACTORY)
+        if(offerwallType == GameData.OFFERWALL_TYPE.TNK)
         {
             // Each offerwall opens only when its load flag is set. Otherwise the call does
             // nothing.

@@ -663,7 +663,7 @@ public class UserData : Singleton<UserData> {
 	public void updateDailyMissionCount(GameData.CHAR_ID charID, int score) {
 		Debug.Log("UPDATE DAILY MISSION CHARACTER = " + charID + "   SCORE = " + score);
 		List<DailyMissionData> dailyList = getDailyMissionData();
-		// Only missions for the character that was played advance. A SCORE_ZERO mission counts one
+		// Only missions for the character that was played advance. A BEST mission counts one
 		// clear for each run whose score reaches the condition; every other type adds the raw
 		// score. The count is not capped at maxCount. Each matching mission is saved right away,
 		// so several matches cause several saves.
@@ -674,7 +674,7 @@ public class UserData : Singleton<UserData> {
 				int condition = data.condition;
 				int count = data.count;
 				int maxCount = data.maxCount;
-				if(type == GameData.DAILY_MISSION_TYPE.SCORE_ZERO) {
+				if(type == GameData.DAILY_MISSION_TYPE.BEST) {
 					if(score >= condition) {
 						count ++;
 						setDailyMissionData(i, type, charID, condition, count, maxCount);
@@ -732,7 +732,7 @@ public class UserData : Singleton<UserData> {
 		}
 
 		// ベストスコア
-		if(modeID == GameData.MODE_ID.CLASSIC) {
+		if(modeID == GameData.MODE_ID.NORMAL) {
 			MissionData dataBest = getMissionData(GameData.MISSION_TYPE.BEST);
 			int levelBest = dataBest.level;
 			// Once the level reaches the number of defined entries, every mission is finished, and

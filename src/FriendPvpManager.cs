@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Friend tab of the match popup. The room name is typed on the on-screen keyboard and kept in
+/// MatchPopup.roomNameText; friends who type the same name meet in the same room.
+/// </summary>
+public class FriendPvpManager : MonoBehaviour
+{
+	public UILabel roomNameLabel;
+
+	private bool _isOpenKeyboard = false;
+	private TouchScreenKeyboard _keyboard;
+
+	void Update ()
+	{
+		if (_isOpenKeyboard) {
+			_openKeyboard ();
+		}
+	}
+
+	// Called when the friend tab opens. The last room name is kept for the next match.
+	public void updateFriendPvp ()
+	{
+		MatchPopup matchPopup = _getMatchPopup ();
+		// MatchPopup starts a friend match only with a name other than "", so null becomes "".
+		if (matchPopup.roomNameText == null) {
+			matchPopup.roomNameText = string.Empty;
+		}
+		roomNameLabel.text = matchPopup.roomNameText;
+	}
+
+	public void onRoomNameButton ()
+	{
+		if (!_isOpenKeyboard) {
+			_keyboard = TouchScreenKeyboard.Open (string.Empty);
+			_isOpenKeyboard = true;
+		}
+	}
+
+	void _openKeyboard ()
+	{
+		// Polled until the player finishes typing.
+		if (_keyboard.done) {
+			_isOpenKeyboard = false;
+			_getMatchPopup ().roomNameText = _keyboard.text;
+			updateFriendPvp ();
+		}
+	}
+
+	MatchPopup _getMatchPopup ()
+	{
+		return Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().matchPanel.GetComponent<MatchPopup>();
+	}
+}

@@ -1,0 +1,56 @@
+// Stand-in for NGUI (widgets, tweens, camera, progress bar, grid, scroll view, button sound).
+// Nothing is drawn: each keeps what a person would see (label text, sprite name, fill, tween state).
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour {
+	public Color color { get; set; } = Color.white;
+}
+
+public class UILabel : UIWidget {
+	public string text { get; set; } = "";
+}
+
+public class UISprite : UIWidget {
+	float fill = 1f;
+	public string spriteName { get; set; }
+	// Kept within 0..1 as NGUI does (the gauges rely on it to stop at full and empty).
+	public float fillAmount {
+		get { return fill; }
+		set { fill = value < 0f ? 0f : value > 1f ? 1f : value; }
+	}
+}
+
+// A tween only holds its state: PlayForward switches it on and puts it at its end (nothing is
+// drawn, so there is nothing to wait for); ResetToBeginning puts it back at its start.
+public class UITweener : MonoBehaviour {
+	public float tweenFactor { get; private set; }	// 0 = start, 1 = end
+	public void PlayForward () { enabled = true; tweenFactor = 1f; }
+	public void ResetToBeginning () { tweenFactor = 0f; }
+}
+public class TweenAlpha : UITweener {}
+public class TweenScale : UITweener {}
+public class TweenColor : UITweener {}
+
+// Touch input comes from the start's taps; these flags hold what the game switches.
+public class UICamera : MonoBehaviour {
+	public bool useTouch = true;
+	public bool allowMultiTouch = true;
+}
+
+// No dragging here, so a bar stays where it was set (the top, 0, at first).
+public class UIProgressBar : MonoBehaviour {
+	public float value { get; set; }
+}
+
+// No layout is drawn, so there are no cells to place and no scroll offset to reset.
+public class UIGrid : MonoBehaviour {
+	public void Reposition () {}
+}
+public class UIScrollView : MonoBehaviour {
+	public void ResetPosition () {}
+}
+
+// The clip a button would play when tapped.
+public class UIPlaySound : MonoBehaviour {
+	public AudioClip audioClip;
+}
