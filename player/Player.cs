@@ -12,6 +12,18 @@ public static class Player
 	// Serialized lists that only the scene fills, and how many entries the code reads from each.
 	static readonly (string field, int count)[] SceneLists = {
 		("attendList", 7), ("SkinIconList", 3), ("CollectionInfoList", 16), ("GuageBarList", 4), ("missionLevelList", 4) };
+	// The panels' scripts, on the objects of the roots' fields that hold them in the scene (inactive, as saved).
+	static readonly (string host, Type script)[] Panels = {
+		("AttendPopupUI", typeof(AttendPopupManager)), ("ShopUI", typeof(CharacterShopManager)), ("CoinShopUI", typeof(CoinShopManager)),
+		("CollectionUI", typeof(CollectionManager)), ("ExitUI", typeof(ExitManager)), ("FeaturedPanel", typeof(FeaturedPopupManager)),
+		("GemShopUI", typeof(GemShopManager)), ("MapShopUI", typeof(MapShopManager)), ("MissionUI", typeof(MissionManager)),
+		("MysteryBoxPopupUI", typeof(MysteryBoxManager)), ("PauseUI", typeof(PauseManager)), ("PetShopUI", typeof(PetShopManager)),
+		("RealTimeResultUI", typeof(RealTimePlayResult)), ("RestoreUI", typeof(RestoreManager)), ("RestorePopupUI", typeof(RestorePopupManager)),
+		("OverUI", typeof(ResultPopupManager)), ("SelectModeUI", typeof(SelectModeManager)), ("SettingUI", typeof(SettingManager)),
+		("GameUICoinBg", typeof(UICoin)), ("waitPopup", typeof(WaitPopupManager)), ("bonusBg", typeof(BonusBgManager)),
+		("NormalModePanel", typeof(InfiniteModeManager)), ("invitePopup", typeof(InviteManager)), ("matchPanel", typeof(MatchPopup)),
+		("UIPopupLockPanel", typeof(PopupLockManager)), ("matchGamePanel", typeof(PvpInfoPopup)), ("readyPanel", typeof(RealTimeGamePopup)),
+		("HardModeUpgradePanel", typeof(HardModeUIManager)) };
 	const int TapFrames = 10;
 
 	/// <summary>Builds the scene's roots in the scene's order and runs the first second.</summary>
@@ -46,6 +58,12 @@ public static class Player
 	{
 		if (component is GameMgr gameMgr)
 			gameMgr.PlayerPrefab.name = "Player_Prefab";
+		foreach (var (host, script) in Panels)
+			if ((component is UISpriteMgr || component is GameMgr) && component.GetType().GetField(host)?.GetValue(component) is GameObject panel)
+			{
+				panel.SetActive(false);
+				panel.AddComponent(script);
+			}
 		foreach (var (field, count) in SceneLists)
 		{
 			FieldInfo info = component.GetType().GetField(field);
