@@ -24,6 +24,14 @@ public static class Player
 		("NormalModePanel", typeof(InfiniteModeManager)), ("invitePopup", typeof(InviteManager)), ("matchPanel", typeof(MatchPopup)),
 		("UIPopupLockPanel", typeof(PopupLockManager)), ("matchGamePanel", typeof(PvpInfoPopup)), ("readyPanel", typeof(RealTimeGamePopup)),
 		("HardModeUpgradePanel", typeof(HardModeUIManager)) };
+	// The scripts the scene's prefabs carry, so that their clones have run Start before the code calls them.
+	static readonly (string prefab, Type script)[] PrefabScripts = {
+		("prefabCoin", typeof(CoinManager)), ("prefabBigCoin", typeof(CoinManager)), ("prefabBigCoin2", typeof(CoinManager)),
+		("prefabPvpTicket", typeof(PvpTicketManager)) };
+	// Balance labels: one scene object each, reached both by UISpriteMgr's field and by this name.
+	static readonly (string field, string name)[] SceneNames = {
+		("MainUICoin", "main_coin"), ("GameUICoin", "game_coin"), ("ShopUICoin", "shop_coin"), ("ShopUIGem", "shop_gem"), ("PetShopUICoin", "pet_coin"), ("PetShopUIGem", "pet_gem"),
+		("MapShopUICoin", "map_coin"), ("MapShopUIGem", "map_gem") };
 	const int TapFrames = 10;
 
 	/// <summary>Builds the scene's roots in the scene's order and runs the first second.</summary>
@@ -32,10 +40,19 @@ public static class Player
 		FrameLoop.Reset();
 		FrameLoop.ComponentAdded -= Fill;
 		FrameLoop.ComponentAdded += Fill;
-		Root<UISpriteMgr>("UIMgr");
+		UISpriteMgr ui = Root<UISpriteMgr>("UIMgr");
 		GameMgr gameMgr = Root<GameMgr>("GameMgr");
-		Root<Setup>("Setup");
-		Root<BackKeyMgr>("BackKeyMgr");
+		// The main screen's title and banner: one scene object each, reached by both roots.
+		Setup setup = Root<Setup>("Setup");
+		setup.Title = ui.mainTitle.gameObject;
+		setup.SeldarioBunner = ui.SeldarioBunner;
+		// The character unlock popup: a hidden panel and the part that grows in (scale 0 at rest),
+		// looked up by these names; the back key watches that part's scale.
+		ui.Popup.name = "CharacterPopup";
+		ui.Popup.SetActive(false);
+		ui.UnLookCharacterPopup.name = "UnLookPopup";
+		ui.UnLookCharacterPopup.transform.localScale = new Vector3(0f, 0f, 1f);
+		Root<BackKeyMgr>("BackKeyMgr").Popup = ui.UnLookCharacterPopup;
 		Root<GPGSProcess>("GPGSProcess");
 		Root<GoogleAnalyticsManager>("GoogleAnalyticsManager");
 		Root<TnkHandlerPopup>("tnkhandler_start");
@@ -57,13 +74,24 @@ public static class Player
 	static void Fill (Component component)
 	{
 		if (component is GameMgr gameMgr)
+		{
 			gameMgr.PlayerPrefab.name = "Player_Prefab";
+			// The opponent is made at match time (createPlayerEnemy); the scene holds none.
+			UnityEngine.Object.Destroy(gameMgr.PlayerEnemy);
+			gameMgr.PlayerEnemy = null;
+		}
 		foreach (var (host, script) in Panels)
 			if ((component is UISpriteMgr || component is GameMgr) && component.GetType().GetField(host)?.GetValue(component) is GameObject panel)
 			{
 				panel.SetActive(false);
 				panel.AddComponent(script);
 			}
+		foreach (var (field, name) in SceneNames)
+			if (component is UISpriteMgr && component.GetType().GetField(field).GetValue(component) is GameObject label)
+				label.name = name;
+		foreach (var (field, script) in PrefabScripts)
+			if (component.GetType().GetField(field)?.GetValue(component) is GameObject prefab)
+				prefab.AddComponent(script);
 		foreach (var (field, count) in SceneLists)
 		{
 			FieldInfo info = component.GetType().GetField(field);
@@ -71,6 +99,9 @@ public static class Player
 			for (int i = 0; i < count; i++)
 				list.Add(Blank(info.FieldType.GetGenericArguments()[0], component, field + i));
 		}
+		// The hard-mode bar whose emptiness ends the run is the scene's bottom bar of GuageBarList.
+		if (component is GameMgr mgr)
+			mgr.GuageHardModeBar = mgr.GuageBarList[0].guageBar;
 	}
 
 	// A blank entry: its GameObject and Component fields get children of the owner, as the scene's would.
@@ -120,7 +151,8 @@ public static class Player
 		case "tap":
 			GameObject target = Find(word[1]);
 			if (target == null) { Console.WriteLine("no object " + word[1]); return; }
-			target.SendMessage(word[2], word.Length > 3 ? Argument(target, word[2], word[3]) : null);
+			object value = word.Length > 3 ? Argument(target, word[2], word[3]) : null;
+			FrameLoop.Post(() => target.SendMessage(word[2], value)); // a touch is handled after the frame's Starts
 			Run(TapFrames);
 			break;
 		case "back":
@@ -163,7 +195,7 @@ public static class Player
 			ParameterInfo[] p = m?.GetParameters();
 			if (p == null || p.Length != 1) continue;
 			Type t = p[0].ParameterType;
-			if (t == typeof(GameObject)) return Find(text);
+			if (t == typeof(GameObject)) return Find(text) ?? GameObject.Find(text); // a scene-only button: its placeholder
 			if (t.IsEnum) return Enum.Parse(t, text);
 			return Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
 		}

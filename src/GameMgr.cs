@@ -1803,8 +1803,12 @@ public class GameMgr : MonoBehaviour
 				Pet.SetActive( false );
 			}
 
-			// The first tap starts the run: the pre-run boosts are charged and applied here.
-			_checkUseGameItem();
+			// The run's first tap (tutorial still shown) charges and applies the pre-run boosts; the
+			// tap that resumes after a dash does not.
+			if( _isActiveTutorial )
+			{
+				_checkUseGameItem();
+			}
 
 			// 게임 시작했음.
 			bStart = true;
@@ -2064,11 +2068,10 @@ public class GameMgr : MonoBehaviour
 		int price		= 0;
 		bool isDash		= false;
 
-		// Elevator items are charged in coins and all others in gems. The dash buttons called here
-		// also deduct their own coin price.
+		// Elevator items are charged in coins and all others in gems. The elevator's coins are
+		// deducted by onDashButtonTouch itself.
 		if( Singleton<GameData>.Instance.useGameItemList.Contains( GameData.GAME_ITEM.ELEVATOR ) )
 		{
-			elePrice	+= Singleton<GameData>.Instance.gameItemInfoDic[GameData.GAME_ITEM.ELEVATOR].price;
 			onDashButtonTouch();
 			isDash		= true;
 		}

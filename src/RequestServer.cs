@@ -54,8 +54,9 @@ public class RequestServer : MonoBehaviour
 			"uuid", uuid, "friend_code", friendCode);
 	}
 
-	// Posts on a worker and hands the reply back through FrameLoop.Post, so it also arrives while
-	// Time.timeScale is 0 (a coroutine on WaitForFixedUpdate would not resume then).
+	// Waits for the reply (the client's timeout at most) and hands it back through FrameLoop.Post: it
+	// lands on the next frame however slow the machine (game time outruns the wall clock, so a cold
+	// first request would lose to Setup's 8 s receipt timeout), and also while Time.timeScale is 0.
 	private int _send(string path, int id, Action<int, string> raise, params string[] form)
 	{
 		var fields = new Dictionary<string, string>();
@@ -66,15 +67,11 @@ public class RequestServer : MonoBehaviour
 		if (string.IsNullOrEmpty(url)) url = "http://127.0.0.1:8642/";
 		if (!url.EndsWith("/")) url += "/";
 
-		Task<string> task;
-		try { task = _post(new Uri(new Uri(url), path), fields); }
-		catch (Exception) { task = Task.FromResult(""); }
+		string res;
+		try { res = Task.Run(() => _post(new Uri(new Uri(url), path), fields)).Result; }
+		catch (Exception) { res = ""; }
 
-		task.ContinueWith(t => {
-			string res = t.Status == TaskStatus.RanToCompletion ? t.Result : "";
-			// Skipped when the scene was torn down meanwhile (the handlers are gone with it).
-			FrameLoop.Post(() => { if (this != null) raise(id, res); });
-		});
+		FrameLoop.Post(() => raise(id, res));
 		return id;
 	}
 

@@ -28,7 +28,10 @@ public class UITweener : MonoBehaviour {
 	public void ResetToBeginning () { tweenFactor = 0f; }
 }
 public class TweenAlpha : UITweener {}
-public class TweenScale : UITweener {}
+public class TweenScale : UITweener {
+	// At its end a popup has grown to full size (NGUI's default end scale).
+	public new void PlayForward () { base.PlayForward(); transform.localScale = new Vector3(1f, 1f, 1f); }
+}
 public class TweenColor : UITweener {}
 
 // Touch input comes from the start's taps; these flags hold what the game switches.

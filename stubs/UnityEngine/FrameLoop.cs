@@ -28,7 +28,7 @@ public static class FrameLoop {
 		get { foreach (var g in objects.ToArray()) if (!g.destroyed) yield return g; }
 	}
 
-	// Runs at the start of the next Tick, on the main thread; callable from any thread.
+	// Runs in the next Tick, after its Starts and before its Updates, on the main thread; callable from any thread.
 	public static void Post (Action action) { lock (posted) posted.Add(action); }
 	public static void PressBack () { backPending = true; }
 	public static void TypeText (string text) {
@@ -42,15 +42,16 @@ public static class FrameLoop {
 		frame++;
 		backNow = backPending;
 		backPending = false;
+		// Start once, in the order components were added (those added meanwhile too); then the
+		// frame's input and native messages; then Update.
+		for (int i = 0; i < comps.Count; i++) {
+			var c = comps[i];
+			if (!c.started && Live(c)) { c.started = true; Call(c, "Start", null); }
+		}
 		Action[] acts;
 		lock (posted) { acts = posted.ToArray(); posted.Clear(); }
 		foreach (var a in acts) {
 			try { a(); } catch (Exception e) { LogException(e); }
-		}
-		// Start once, in the order components were added (those added meanwhile too), then Update.
-		for (int i = 0; i < comps.Count; i++) {
-			var c = comps[i];
-			if (!c.started && Live(c)) { c.started = true; Call(c, "Start", null); }
 		}
 		int n = comps.Count;
 		for (int i = 0; i < n; i++) {
