@@ -37,6 +37,24 @@ public abstract class GameTest : IDisposable
 	protected static GameData Game => Singleton<GameData>.Instance;
 	protected static string Saved (SaveData.SAVE_DATA key) => Singleton<SaveData>.Instance.getData(key);
 
+	/// <summary>Taps what each next stair asks for (left where the run turns, right to climb), or the other button when wrong.</summary>
+	protected void Climb (int stairs, bool wrong = false)
+	{
+		for (int i = 0; i < stairs; i++)
+			Do(Game.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[Game.StaircaseCount].turn != wrong
+				? "tap GameMgr onLeftButtonTouch" : "tap GameMgr onRightButtonTouch");
+	}
+
+	/// <summary>A run from the main or result screen: that many stairs, then a wrong tap, to its result.</summary>
+	protected void Run (int stairs)
+	{
+		Do("tap GameMgr onPlayButtonTouch");
+		Climb(stairs);
+		Climb(1, wrong: true);
+		Do("wait 5");
+		Assert.Equal(GameData.UI_SCENE.UI_OVER, Game.UIScene);
+	}
+
 	/// <summary>Runs frames until the condition holds, for replies that come from other threads.</summary>
 	protected void WaitFor (Func<bool> condition, float seconds = 10)
 	{

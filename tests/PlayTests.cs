@@ -9,14 +9,6 @@ public class PlayTests : GameTest
 	static ResultPopupManager Result => Player.Find("OverUI").GetComponent<ResultPopupManager>();
 	string Board => File.ReadAllText(Path.Combine(CloudDir, "leaderboards.txt"));
 
-	// Taps what the next stair asks for (left turns, right climbs), or the other button when wrong.
-	void Climb (int stairs, bool wrong = false)
-	{
-		for (int i = 0; i < stairs; i++)
-			Do(Mgr.Stage.GetComponent<StageMgr>().listStageBlock[Game.StaircaseCount].turn != wrong
-				? "tap GameMgr onLeftButtonTouch" : "tap GameMgr onRightButtonTouch");
-	}
-
 	// Picks a mode on the mode screen with its right arrow and confirms it.
 	void Mode (GameData.MODE_ID mode)
 	{

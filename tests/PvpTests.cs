@@ -20,9 +20,6 @@ public class PvpTests : GameTest
 		Do("tap GameMgr onPlayRealTimeButtonTouch");
 	}
 
-	// Steps the way the stairs go (as a person sees them), or the wrong way.
-	void Climb (int stairs) { for (int i = 0; i < stairs; i++) Step(true); }
-	void Step (bool correct) { Do(Stage.listStageBlock[Game.StaircaseCount].turn == correct ? "tap GameMgr onLeftButtonTouch" : "tap GameMgr onRightButtonTouch"); }
 	// Then one more frame, so what that frame made has started before the next tap (as in Unity).
 	void Until (Func<bool> condition) { WaitFor(condition); Do("wait 0.02"); }
 	void WaitState (GPGSManager.REQUEST_STATE state) => Until(() => Gpgs.requestState == state);
@@ -58,7 +55,7 @@ public class PvpTests : GameTest
 		Do("tap MatchPopup onStartPVP");
 		WaitState(GPGSManager.REQUEST_STATE.PLAY_GAME);
 		Climb(2);
-		Step(false);
+		Climb(1, wrong: true);
 		WaitResult();
 		RealTimePlayResult result = Panel<RealTimePlayResult>();
 		Assert.True(result.playerDrawSprite.activeSelf);	// the peer mirrors the climb: equal scores
@@ -136,7 +133,7 @@ public class PvpTests : GameTest
 		for (int i = 0; i < 300 && User.pvpTicketCount == 0; i++) Climb(1);
 		Assert.Equal(1, User.pvpTicketCount);
 		Assert.True(Game.StaircaseCount >= 20);
-		Step(false);
+		Climb(1, wrong: true);
 		Until(() => Game.UIScene == GameData.UI_SCENE.UI_OVER);
 		Do("wait 0.1");
 		Assert.Equal("1", Saved(SaveData.SAVE_DATA.PVP_TICKET));

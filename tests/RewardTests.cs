@@ -10,19 +10,6 @@ public class RewardTests : GameTest
 {
 	const string Failed = "[Android] AndroidMessageBoxWithLanguage 1 5";	// en, PURCHASE_FAILED
 
-	// A run from the main or result screen: climbs that many stairs the way they go, then a wrong tap.
-	void Climb (int stairs)
-	{
-		Do("tap GameMgr onPlayButtonTouch");
-		for (int i = 0; i <= stairs; i++)
-		{
-			bool turn = Find("GameMgr").GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[Game.StaircaseCount].turn;
-			Do(turn == (i < stairs) ? "tap GameMgr onLeftButtonTouch" : "tap GameMgr onRightButtonTouch");
-		}
-		Do("wait 5");
-		Assert.Equal(GameData.UI_SCENE.UI_OVER, Game.UIScene);
-	}
-
 	static int Count (string text, string part) => text.Split(part).Length - 1;
 	static UISpriteMgr UI => Game.UIMgr.GetComponent<UISpriteMgr>();
 
@@ -35,7 +22,7 @@ public class RewardTests : GameTest
 		Assert.Equal(0, User.missionDailyCompleteCount);
 		Do("tap MissionManager onSelectCloseButton");
 		User.setDailyMissionData(0, GameData.DAILY_MISSION_TYPE.TOTAL, GameData.CHAR_ID.CHAR_SALESMAN, 0, 998, 1000);
-		Climb(2);
+		Run(2);
 		Do("tap GameMgr onExitButtonTouch", "tap GameMgr onMissionButtonTouch");
 		Assert.True(Find("missionDailyCell1").GetComponent<DailyMissionCellManager>().completeText.activeSelf);
 		Do("tap MissionManager onSelectGetReward");
@@ -56,7 +43,7 @@ public class RewardTests : GameTest
 	{
 		Start();
 		User.updateMissionData(GameData.MISSION_TYPE.TOTAL, 0, 498);
-		Climb(2);
+		Run(2);
 		Do("tap GameMgr onExitButtonTouch", "tap GameMgr onMissionButtonTouch", "tap MissionManager onSelectMissionLevel");
 		Do("tap missionLevelList0 onSelectRewardButton");	// BEST 0/3: nothing to claim
 		Assert.Equal(0, User.gemCount);
@@ -140,7 +127,7 @@ public class RewardTests : GameTest
 		Start();
 		User.TotalScore = 9999;
 		User.BestScore = 400;
-		Climb(1);
+		Run(1);
 		Assert.True(Game.isActiveUnlockPopup);	// modes
 		Assert.Equal("ui_popup_mode_lock", UI.UnlockPopupBg.spriteName);
 		Assert.Contains("\"" + (int)GameData.ICON_ID.UNLOCK_MODE + "\":true", Saved(SaveData.SAVE_DATA.ICON_NEW));
@@ -161,10 +148,10 @@ public class RewardTests : GameTest
 		Start();
 		User.TotalScore = 9998;
 		User.BestScore = 399;
-		Climb(1);
+		Run(1);
 		Assert.False(User.iconDictionary[GameData.ICON_ID.UNLOCK_MODE]);
 		Assert.False(Game.isActiveUnlockPopup);
-		Climb(1);
+		Run(1);
 		Assert.Equal(10000, User.TotalScore);
 		Assert.True(User.iconDictionary[GameData.ICON_ID.UNLOCK_MODE]);
 		Do("tap UIMgr onCloseUnlockPopup");
@@ -176,9 +163,9 @@ public class RewardTests : GameTest
 	{
 		Start();
 		ResultPopupManager result = Find("OverUI").GetComponent<ResultPopupManager>();
-		for (int i = 0; i < 4; i++) Climb(1);
+		for (int i = 0; i < 4; i++) Run(1);
 		Assert.False(result.unityAdsPanel.activeSelf);	// not offered before the fifth run
-		Climb(1);
+		Run(1);
 		Assert.True(result.unityAdsPanel.activeSelf);
 		Do("tap GameMgr onShowUnityAdsButton");
 		Assert.Contains("[UnityAds] Show", Output);
@@ -191,16 +178,16 @@ public class RewardTests : GameTest
 	{
 		const string ad = "[Android] AndroidShowInterstitial";
 		Start();
-		for (int i = 0; i < 3; i++) Climb(1);
+		for (int i = 0; i < 3; i++) Run(1);
 		Assert.DoesNotContain(ad, Output);
-		Climb(1);	// fourth run
+		Run(1);	// fourth run
 		Assert.True(Output.IndexOf(ad) < Output.LastIndexOf("play score_normal"));
 		Assert.True(Find("OverUI").activeSelf);
 		Assert.False(UI.waitPopup.activeSelf);
-		for (int i = 0; i < 5; i++) Climb(1);	// five more within 45 s: none
+		for (int i = 0; i < 5; i++) Run(1);	// five more within 45 s: none
 		Assert.Equal(1, Count(Output, ad));
 		Do("wait 20");
-		Climb(1);
+		Run(1);
 		Assert.Equal(2, Count(Output, ad));
 	}
 

@@ -11,13 +11,6 @@ public class ShellTests : GameTest
 	static UISpriteMgr UI => Game.UIMgr.GetComponent<UISpriteMgr>();
 	static string TitleSprite => UI.mainTitle.spriteName;
 
-	// Climbs stairs the right way (left turns, right climbs).
-	void Climb (int stairs)
-	{
-		for (int i = 0; i < stairs; i++)
-			Do(Mgr.Stage.GetComponent<StageMgr>().listStageBlock[Game.StaircaseCount].turn ? "tap GameMgr onLeftButtonTouch" : "tap GameMgr onRightButtonTouch");
-	}
-
 	[Fact]
 	public void ChoosingAModeSavesIt ()
 	{

@@ -87,7 +87,7 @@ public class ShopTests : GameTest
 		Assert.Equal("0/3000", Label("PetEvolutionLabel"));
 		Do("tap PetShopManager onPetSelectButtonTouch");
 		Assert.Equal(GameData.UI_SCENE.UI_START, Game.UIScene);
-		Run();
+		Run(2);
 		Do("tap GameMgr onPetShopButtonTouch");
 		Assert.Equal("2/3000", Label("PetEvolutionLabel"));
 		Start();
@@ -101,7 +101,7 @@ public class ShopTests : GameTest
 		Assert.Equal("0", Label("pet_gem"));
 		Assert.Contains("[Android] AndroidSendAnalyticsEvent gem use shop_goldpig", Output);
 		Do("tap PetShopManager onPetSelectButtonTouch");
-		Run();
+		Run(2);
 		Assert.Equal(2, User.multipleCoin);
 	}
 
@@ -144,7 +144,7 @@ public class ShopTests : GameTest
 		Assert.Equal("1000", Saved(SaveData.SAVE_DATA.COIN_COUNT));
 		Do("tap MapShopManager onMapSelectButtonTouch");
 		Assert.Equal("1", Saved(SaveData.SAVE_DATA.SELECTED_MAP));
-		Run();
+		Run(2);
 		Assert.Equal(2, User.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_JUNGLE]);
 		Start();
 		Assert.Equal(GameData.MAP_ID.MAP_JUNGLE, User.selectedMapID);
@@ -177,7 +177,7 @@ public class ShopTests : GameTest
 		User.gemCount = 700;
 		Game.showAdsCount = 2;
 		Game.nGameCount = 10;
-		Run();
+		Run(2);
 		Assert.True(Find("FeaturedPanel").activeSelf);
 		Assert.Equal("800", Label("salePriceLabel"));
 		Do("tap FeaturedPopupManager onSelectBuyButton");
@@ -192,17 +192,6 @@ public class ShopTests : GameTest
 		Assert.Equal("29", Saved(SaveData.SAVE_DATA.SELECTED_PET));
 		Assert.Equal("{\"0\":1,\"1\":1}", Saved(SaveData.SAVE_DATA.IS_SHOW_FEATURED));
 		Assert.Equal("{\"0\":1,\"1\":0}", Saved(SaveData.SAVE_DATA.FEATURED_COUNT));
-	}
-
-	// A normal run of two stairs that ends on a wrong step (the stage is built anew after a shop).
-	void Run ()
-	{
-		Do("tap GameMgr onPlayButtonTouch");
-		for (int i = 0; i < 3; i++)
-			Do(Game.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[Game.StaircaseCount].turn == i < 2
-				? "tap GameMgr onLeftButtonTouch" : "tap GameMgr onRightButtonTouch");
-		Do("wait 5");
-		Assert.Equal(2, Game.Score);
 	}
 
 	static CollectionManager Collection => Player.Find("CollectionUI").GetComponent<CollectionManager>();

@@ -39,18 +39,6 @@ public class SocialTests : GameTest
 		return int.Parse(Output.Split('\n').Last(l => l.StartsWith("[Android] AndroidMessageBox ")).Split(' ')[2]);
 	}
 
-	// A run of that many stairs, climbed as a person who sees them (turn where the run changes
-	// direction, else up), ended by a wrong tap, to its result.
-	void Run (int stairs)
-	{
-		Do("tap GameMgr onPlayButtonTouch");
-		var stage = Game.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>();
-		for (int i = 0; i <= stairs; i++)
-			Do(stage.listStageBlock[Game.StaircaseCount].turn != (i == stairs) ? "tap GameMgr onLeftButtonTouch" : "tap GameMgr onRightButtonTouch");
-		Do("wait 5");
-		Assert.Equal(GameData.UI_SCENE.UI_OVER, Game.UIScene);
-	}
-
 	string Cloud (string file) => File.ReadAllText(Path.Combine(CloudDir, file));
 
 	[Fact]

@@ -126,7 +126,7 @@ public class GameServer
 			Path.Combine(AppContext.BaseDirectory, "coupons.tsv"));
 		server.Start();
 		Console.WriteLine("Game server listening on " + server.Url);
-		Console.In.ReadToEnd();
-		server.Stop();
+		System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite); // until the process is ended
+
 	}
 }
