@@ -102,43 +102,25 @@ public class SaveData : MonoBehaviour {
 
 	// Dictionaries become JSON objects keyed by the enum's number: {"0":true,"3":false}.
 	public string getDictionaryToString<K>(Dictionary<K, bool> dic) {
-		JsonWriter w = _start();
-		foreach(KeyValuePair<K, bool> e in dic) {
-			w.WritePropertyName(_key(e.Key));
-			w.Write(e.Value);
-		}
-		return _end(w);
+		return _object(dic, (w, v) => w.Write(v));
 	}
 
 	public string getDictionaryToString<K>(Dictionary<K, int> dic) {
-		JsonWriter w = _start();
-		foreach(KeyValuePair<K, int> e in dic) {
-			w.WritePropertyName(_key(e.Key));
-			w.Write(e.Value);
-		}
-		return _end(w);
+		return _object(dic, (w, v) => w.Write(v));
 	}
 
 	public string getDictionaryToString<K>(Dictionary<K, string> dic) {
-		JsonWriter w = _start();
-		foreach(KeyValuePair<K, string> e in dic) {
-			w.WritePropertyName(_key(e.Key));
-			w.Write(e.Value);
-		}
-		return _end(w);
+		return _object(dic, (w, v) => w.Write(v));
 	}
 
 	public string getDictionaryToString<K>(Dictionary<K, List<int>> dic) {
-		JsonWriter w = _start();
-		foreach(KeyValuePair<K, List<int>> e in dic) {
-			w.WritePropertyName(_key(e.Key));
+		return _object(dic, (w, v) => {
 			w.WriteArrayStart();
-			foreach(int i in e.Value) {
+			foreach(int i in v) {
 				w.Write(i);
 			}
 			w.WriteArrayEnd();
-		}
-		return _end(w);
+		});
 	}
 
 	// Lists become JSON arrays: strings as strings, enums as their numbers.
@@ -156,18 +138,14 @@ public class SaveData : MonoBehaviour {
 		return w.ToString();
 	}
 
-	private JsonWriter _start() {
+	private string _object<K, V>(Dictionary<K, V> dic, Action<JsonWriter, V> write) {
 		JsonWriter w = new JsonWriter();
 		w.WriteObjectStart();
-		return w;
-	}
-
-	private string _end(JsonWriter w) {
+		foreach(KeyValuePair<K, V> e in dic) {
+			w.WritePropertyName(Convert.ToInt32(e.Key).ToString());
+			write(w, e.Value);
+		}
 		w.WriteObjectEnd();
 		return w.ToString();
-	}
-
-	private string _key<K>(K key) {
-		return Convert.ToInt32(key).ToString();
 	}
 }
