@@ -73,13 +73,6 @@ public static class Player
 
 	static void Fill (Component component)
 	{
-		if (component is GameMgr gameMgr)
-		{
-			gameMgr.PlayerPrefab.name = "Player_Prefab";
-			// The opponent is made at match time (createPlayerEnemy); the scene holds none.
-			UnityEngine.Object.Destroy(gameMgr.PlayerEnemy);
-			gameMgr.PlayerEnemy = null;
-		}
 		foreach (var (host, script) in Panels)
 			if ((component is UISpriteMgr || component is GameMgr) && component.GetType().GetField(host)?.GetValue(component) is GameObject panel)
 			{
@@ -99,9 +92,15 @@ public static class Player
 			for (int i = 0; i < count; i++)
 				list.Add(Blank(info.FieldType.GetGenericArguments()[0], component, field + i));
 		}
-		// The hard-mode bar whose emptiness ends the run is the scene's bottom bar of GuageBarList.
-		if (component is GameMgr mgr)
-			mgr.GuageHardModeBar = mgr.GuageBarList[0].guageBar;
+		if (component is GameMgr gameMgr)
+		{
+			gameMgr.PlayerPrefab.name = "Player_Prefab";
+			// The opponent is made at match time (createPlayerEnemy); the scene holds none.
+			UnityEngine.Object.Destroy(gameMgr.PlayerEnemy);
+			gameMgr.PlayerEnemy = null;
+			// The hard-mode bar whose emptiness ends the run is the scene's bottom bar of GuageBarList.
+			gameMgr.GuageHardModeBar = gameMgr.GuageBarList[0].guageBar;
+		}
 	}
 
 	// A blank entry: its GameObject and Component fields get children of the owner, as the scene's would.

@@ -30,7 +30,5 @@ public class BonusManager : MonoBehaviour
 	void completeGetAnimation (tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
 	{
 		gameObject.SetActive (false);
-		// Cleared so later clips on this animator do not hide the letter again.
-		anim.AnimationCompleted = null;
 	}
 }

@@ -12,10 +12,6 @@ public class ButtonAnimationManager : MonoBehaviour
 
 	public void initButton ()
 	{
-		if (!enabled) {
-			return;
-		}
-
 		GameData gameData = Singleton<GameData>.Instance;
 		bool isTurn = gameObject == gameData.UIMgr.GetComponent<UISpriteMgr>().turnButton
 			|| gameObject == gameData.GameMgr.GetComponent<GameMgr>().TurnButton;

@@ -8,12 +8,12 @@ public class FriendPvpManager : MonoBehaviour
 {
 	public UILabel roomNameLabel;
 
-	private bool _isOpenKeyboard = false;
+	// Open until the player finishes typing.
 	private TouchScreenKeyboard _keyboard;
 
 	void Update ()
 	{
-		if (_isOpenKeyboard) {
+		if (_keyboard != null) {
 			_openKeyboard ();
 		}
 	}
@@ -31,18 +31,16 @@ public class FriendPvpManager : MonoBehaviour
 
 	public void onRoomNameButton ()
 	{
-		if (!_isOpenKeyboard) {
+		if (_keyboard == null) {
 			_keyboard = TouchScreenKeyboard.Open (string.Empty);
-			_isOpenKeyboard = true;
 		}
 	}
 
 	void _openKeyboard ()
 	{
-		// Polled until the player finishes typing.
 		if (_keyboard.done) {
-			_isOpenKeyboard = false;
 			_getMatchPopup ().roomNameText = _keyboard.text;
+			_keyboard = null;
 			updateFriendPvp ();
 		}
 	}

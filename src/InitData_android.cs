@@ -119,17 +119,10 @@ public class InitData_android : MonoBehaviour {
 		return value == string.Empty ? def : value;
 	}
 
-	// The JSON written by getDictionaryToString, or null.
+	// The JSON written by getDictionaryToString, or null if never saved.
 	private JsonData _json(SaveData.SAVE_DATA key) {
 		string text = _save.getData(key);
-		if(text == string.Empty) {
-			return null;
-		}
-		try {
-			return JsonMapper.ToObject(text);
-		} catch(Exception) {
-			return null;
-		}
+		return text == string.Empty ? null : JsonMapper.ToObject(text);
 	}
 
 	// Every enum value gets its default, then each saved entry {"number":value} replaces it.
@@ -139,30 +132,21 @@ public class InitData_android : MonoBehaviour {
 			dic[k] = def(k);
 		}
 		JsonData jd = _json(key);
-		if(jd == null || !jd.IsObject) {
+		if(jd == null) {
 			return;
 		}
 		foreach(string name in jd.Keys) {
-			try {
-				K k = (K)Enum.ToObject(typeof(K), int.Parse(name));
-				if(Enum.IsDefined(typeof(K), k)) {
-					dic[k] = parse(jd[name]);
-				}
-			} catch(Exception) {
-			}
+			dic[(K)Enum.ToObject(typeof(K), int.Parse(name))] = parse(jd[name]);
 		}
 	}
 
 	private void _fillList<T>(List<T> list, JsonData jd, Func<JsonData, T> parse) {
 		list.Clear();
-		if(jd == null || !jd.IsArray) {
+		if(jd == null) {
 			return;
 		}
 		for(int i = 0; i < jd.Count; i++) {
-			try {
-				list.Add(parse(jd[i]));
-			} catch(Exception) {
-			}
+			list.Add(parse(jd[i]));
 		}
 	}
 

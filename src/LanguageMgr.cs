@@ -42,7 +42,7 @@ public class LanguageMgr : MonoBehaviour {
 	/// </summary>
 	public void AppLanguageType(string lang)
 	{
-		string s = (lang ?? string.Empty).Trim().ToLowerInvariant();
+		string s = lang.Trim().ToLowerInvariant();
 		if (s.StartsWith("ko"))
 			_languageType = LANGUAGE_TYPE.LANGUAGE_KOREAN;
 		else if (s.StartsWith("ja"))

@@ -61,7 +61,7 @@ public class RequestServer : MonoBehaviour
 	{
 		var fields = new Dictionary<string, string>();
 		for (int i = 0; i < form.Length; i += 2)
-			fields[form[i]] = form[i + 1] ?? "";
+			fields[form[i]] = form[i + 1];
 
 		string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
 		if (string.IsNullOrEmpty(url)) url = "http://127.0.0.1:8642/";

@@ -11,11 +11,8 @@ public class WaitPopupManager : MonoBehaviour
 	public void showWaitPopup (Action showAd, Action onDone)
 	{
 		gameObject.SetActive (true);
-		try {
-			showAd ();
-		} finally {
-			gameObject.SetActive (false);
-			onDone ();
-		}
+		showAd ();
+		gameObject.SetActive (false);
+		onDone ();
 	}
 }

@@ -11,8 +11,6 @@ namespace UnityEngine {
 public class AndroidActivity : AndroidJavaObject {
 	// Play billing pays only when a test's own call sets this; nothing else does.
 	public static bool BillingPaid = false;
-	// The licence key handed over by AndroidPublicKey, kept as written.
-	public static string PublicKey;
 
 	static readonly string[] methods = {
 		"AndroidQuickGame", "AndroidShowCloseAd", "AndroidIsActiveViscuitAds", "AndroidShowViscuitAds",
@@ -46,7 +44,6 @@ public class AndroidActivity : AndroidJavaObject {
 	public override void Call (string methodName, params object[] args) {
 		if (Array.IndexOf(methods, methodName) < 0) throw new MissingMethodException("AndroidActivity", methodName);
 		Debug.Log("[Android] " + methodName + (args.Length > 0 ? " " + string.Join(" ", args) : ""));
-		if (methodName == "AndroidPublicKey") PublicKey = (string)args[0];
 		if (methodName == "AndroidBuyItem") Buy((int)args[0]);
 	}
 

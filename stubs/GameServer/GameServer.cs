@@ -57,13 +57,13 @@ public class GameServer
 	string Answer(HttpListenerRequest req)
 	{
 		var f = HttpUtility.ParseQueryString(new StreamReader(req.InputStream).ReadToEnd());
-		string path = req.Url.AbsolutePath, uuid = f["uuid"] ?? "";
+		string path = req.Url.AbsolutePath, uuid = f["uuid"];
 		if (path == "/receipt") return Receipt(f["itemIndex"], f["receipt1"], f["receipt2"]);
 		if (path != "/coupon" && path != "/invite/count" && path != "/invite/user") return null;
 		if (uuid == "") return "{\"error\":4}";
-		if (path == "/coupon") return Coupon(uuid, f["code"] ?? "");
-		if (path == "/invite/count") return InviteCount(uuid, f["invite_code"] ?? "");
-		return InviteUser(uuid, f["friend_code"] ?? "");
+		if (path == "/coupon") return Coupon(uuid, f["code"]);
+		if (path == "/invite/count") return InviteCount(uuid, f["invite_code"]);
+		return InviteUser(uuid, f["friend_code"]);
 	}
 
 	string Coupon(string uuid, string code)
@@ -78,10 +78,9 @@ public class GameServer
 	static string Receipt(string index, string receipt1, string receipt2)
 	{
 		try {
-			using var doc = JsonDocument.Parse(receipt1 ?? "");
-			JsonElement e = doc.RootElement.GetProperty("itemIndex");
-			int n = int.Parse(e.ValueKind == JsonValueKind.Number ? e.GetRawText() : e.GetString());
-			if (n == int.Parse(index ?? "") && !string.IsNullOrEmpty(receipt2))
+			using var doc = JsonDocument.Parse(receipt1);
+			int n = doc.RootElement.GetProperty("itemIndex").GetInt32();
+			if (n == int.Parse(index) && !string.IsNullOrEmpty(receipt2))
 				return $"{{\"error\":-1,\"itemIndex\":{n}}}";
 		} catch (Exception) { }
 		return "{\"error\":1}";
@@ -118,7 +117,7 @@ public class GameServer
 		return new string(s);
 	}
 
-	// Port from the first argument or GAME_SERVER_PORT [8642]; runs until stdin closes.
+	// Port from the first argument or GAME_SERVER_PORT [8642]; runs until the process is ended.
 	static void Main(string[] args)
 	{
 		string p = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
@@ -126,7 +125,6 @@ public class GameServer
 			Path.Combine(AppContext.BaseDirectory, "coupons.tsv"));
 		server.Start();
 		Console.WriteLine("Game server listening on " + server.Url);
-		System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite); // until the process is ended
-
+		System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
 	}
 }

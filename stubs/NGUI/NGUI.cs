@@ -20,12 +20,11 @@ public class UISprite : UIWidget {
 	}
 }
 
-// A tween only holds its state: PlayForward switches it on and puts it at its end (nothing is
-// drawn, so there is nothing to wait for); ResetToBeginning puts it back at its start.
+// Nothing is drawn, so there is nothing to wait for: PlayForward switches a tween on at its end
+// and ResetToBeginning has nothing to put back.
 public class UITweener : MonoBehaviour {
-	public float tweenFactor { get; private set; }	// 0 = start, 1 = end
-	public void PlayForward () { enabled = true; tweenFactor = 1f; }
-	public void ResetToBeginning () { tweenFactor = 0f; }
+	public void PlayForward () { enabled = true; }
+	public void ResetToBeginning () {}
 }
 public class TweenAlpha : UITweener {}
 public class TweenScale : UITweener {

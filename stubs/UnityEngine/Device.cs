@@ -36,7 +36,7 @@ public static class Input {
 	public static bool GetKeyDown (KeyCode key) { return key == KeyCode.Escape && FrameLoop.backNow; }
 }
 
-public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 public static class Application {
 	public static string persistentDataPath {

@@ -34,9 +34,8 @@ public struct Rect {
 }
 
 public struct Bounds {
-	public Bounds (Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-	public Vector3 center { get; set; }
-	public Vector3 size { get; set; }
+	public Bounds (Vector3 size) { this.size = size; }
+	public Vector3 size { get; }
 }
 
 }

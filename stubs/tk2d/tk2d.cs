@@ -6,9 +6,9 @@ using UnityEngine;
 public class tk2dSprite : MonoBehaviour {
 	public string spriteName { get; private set; }
 	public int SortingOrder { get; set; }
-	public bool SetSprite (string name) { spriteName = name; return true; }
-	// Blank art: every sprite is a one-unit square around its origin.
-	public Bounds GetBounds () { return new Bounds(new Vector3(0f, 0f, 0f), new Vector3(1f, 1f, 0f)); }
+	public void SetSprite (string name) { spriteName = name; }
+	// Blank art: every sprite is a one-unit square.
+	public Bounds GetBounds () { return new Bounds(new Vector3(1f, 1f, 0f)); }
 }
 
 public class tk2dSpriteAnimationFrame {
@@ -16,7 +16,6 @@ public class tk2dSpriteAnimationFrame {
 }
 
 public class tk2dSpriteAnimationClip {
-	public string name;
 	public tk2dSpriteAnimationFrame[] frames = { new tk2dSpriteAnimationFrame() };	// one frame, no event
 }
 
@@ -26,27 +25,23 @@ public class tk2dSpriteAnimationClip {
 public class tk2dSpriteAnimator : MonoBehaviour {
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> AnimationEventTriggered;
-	public tk2dSpriteAnimationClip CurrentClip { get; private set; }
-	public bool Playing { get; private set; }
+	tk2dSpriteAnimationClip clip = new tk2dSpriteAnimationClip();	// every clip is the same blank one
+	bool playing;
 	float playedAt;
 
-	public void Play (string name) {
-		CurrentClip = new tk2dSpriteAnimationClip { name = name };
-		PlayFromFrame(0);
-	}
+	public void Play (string name) { PlayFromFrame(0); }
 
-	// Plays the current clip again (a blank default clip if none was played).
+	// Plays the current clip again.
 	public void PlayFromFrame (int frame) {
-		if (CurrentClip == null) CurrentClip = new tk2dSpriteAnimationClip();
-		Playing = true;
+		playing = true;
 		playedAt = Time.time;
 	}
 
-	public void Stop () { Playing = false; }
+	public void Stop () { playing = false; }
 
 	void Update () {
-		if (!Playing || Time.time == playedAt) return;
-		Playing = false;	// before the call: a handler may play the next clip
-		if (AnimationCompleted != null) AnimationCompleted(this, CurrentClip);
+		if (!playing || Time.time == playedAt) return;
+		playing = false;	// before the call: a handler may play the next clip
+		if (AnimationCompleted != null) AnimationCompleted(this, clip);
 	}
 }
