@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text.Json;
@@ -54,9 +55,7 @@ public class RequestServer : MonoBehaviour
 			"uuid", uuid, "friend_code", friendCode);
 	}
 
-	// Waits for the reply (the client's timeout at most) and hands it back through FrameLoop.Post: it
-	// lands on the next frame however slow the machine (game time outruns the wall clock, so a cold
-	// first request would lose to Setup's 8 s receipt timeout), and also while Time.timeScale is 0.
+	// Waits for the reply (the client's timeout at most) and raises it on the next frame.
 	private int _send(string path, int id, Action<int, string> raise, params string[] form)
 	{
 		var fields = new Dictionary<string, string>();
@@ -71,8 +70,14 @@ public class RequestServer : MonoBehaviour
 		try { res = Task.Run(() => _post(new Uri(new Uri(url), path), fields)).Result; }
 		catch (Exception) { res = ""; }
 
-		FrameLoop.Post(() => raise(id, res));
+		StartCoroutine(_raise(raise, id, res));
 		return id;
+	}
+
+	private IEnumerator _raise(Action<int, string> raise, int id, string res)
+	{
+		yield return null;
+		raise(id, res);
 	}
 
 	private static async Task<string> _post(Uri uri, Dictionary<string, string> fields)

@@ -75,6 +75,7 @@ public class RewardTests : GameTest
 		port.Start();
 		var server = new GameServer(((IPEndPoint)port.LocalEndpoint).Port, Path.Combine(AppContext.BaseDirectory, "coupons.tsv"));
 		port.Stop();
+		server.VerifiesReceipts = true;
 		server.Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 		Start();

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: coupons (coupons.tsv beside the program, once per device), invite
 // codes and counts (kept while it runs) and in-app receipt checks. Answers RequestServer's form posts
 // (POST coupon, receipt, invite/count, invite/user) with the JSON its handlers read. 127.0.0.1 only.
+// Receipts are answered "not verified" unless a test's own call sets VerifiesReceipts.
 // Errors: -1 OK, 1 unknown code / bad receipt, 2 coupon used or a friend code already entered,
 // 3 own invite code, 4 no device id.
 using System;
@@ -21,6 +22,8 @@ public class GameServer
 	readonly Dictionary<string, string> _codes = new();	// uuid -> its invite code
 	readonly Dictionary<string, string> _entered = new();	// uuid -> friend code it entered
 	readonly Random _random = new();
+	// Receipt checks pass only when a test's own call sets this; nothing else does.
+	public bool VerifiesReceipts = false;
 	public string Url { get; }
 
 	public GameServer(int port, string couponFile)
@@ -73,10 +76,11 @@ public class GameServer
 		return $"{{\"error\":-1,\"itemtype\":{c.type},\"itemcount\":{c.count}}}";
 	}
 
-	// Verified when receipt1 is the purchase's JSON with the same itemIndex and receipt2 (the
-	// signature) is present.
-	static string Receipt(string index, string receipt1, string receipt2)
+	// Verified, once a test allows it, when receipt1 is the purchase's JSON with the same itemIndex
+	// and receipt2 (the signature) is present.
+	string Receipt(string index, string receipt1, string receipt2)
 	{
+		if (!VerifiesReceipts) return "{\"error\":1}";
 		try {
 			using var doc = JsonDocument.Parse(receipt1);
 			int n = doc.RootElement.GetProperty("itemIndex").GetInt32();
