@@ -113,13 +113,12 @@ public class ShopTests : GameTest
 		Do("tap GameMgr onPetShopButtonTouch");
 		for (int i = 0; i < 8; i++) Do("tap PetShopManager onPetShopLeftButtonTouch");
 		Assert.Equal(GameData.PET_ID.PET_RAIKY, Game.SelectPet);
+		Do("tap GameMgr OnApplicationPause False");
+		Assert.Contains("[Android] AndroidUpdateProvidedPet", Output);
+		Assert.False(Game.getIsUnlockPet(GameData.PET_ID.PET_RAIKY));
 		Do("tap PetShopManager onPetSelectButtonTouch");
 		Assert.Contains("[Android] AndroidMoveCollaborationPage", Output);
-		int seen = Output.Length;
-		FrameLoop.ApplicationPause(true);
-		FrameLoop.ApplicationPause(false);
-		Assert.Contains("[Android] AndroidUpdateProvidedPet", Output.Substring(seen));
-		Do("tap Setup UnlockPet 24");
+		Do("tap GameMgr OnApplicationPause False");
 		Assert.Contains("\"24\":\"1/0\"", Saved(SaveData.SAVE_DATA.USER_PET));
 		Assert.Equal("ui_button_select", Find("pet_select").GetComponent<UISprite>().spriteName);
 		Do("tap PetShopManager onPetSelectButtonTouch");

@@ -1,6 +1,8 @@
 // Stand-in for the game's Android activity (UnityPlayer.currentActivity): answers by name each Java
 // method AndroidPluginManager calls, printing the call; billing answers unpaid unless a test's own
 // call sets BillingPaid. Replies go to scene objects the way UnitySendMessage does (next frame).
+// The partner app's store page (AndroidMoveCollaborationPage) stands in for installing that app on
+// this device (a mark in GAME_DATA_DIR); from then on AndroidUpdateProvidedPet answers Setup.UnlockPet.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -45,6 +47,9 @@ public class AndroidActivity : AndroidJavaObject {
 		if (Array.IndexOf(methods, methodName) < 0) throw new MissingMethodException("AndroidActivity", methodName);
 		Debug.Log("[Android] " + methodName + (args.Length > 0 ? " " + string.Join(" ", args) : ""));
 		if (methodName == "AndroidBuyItem") Buy((int)args[0]);
+		string partnerApp = Path.Combine(Application.persistentDataPath, "partner_app_installed");
+		if (methodName == "AndroidMoveCollaborationPage") File.WriteAllText(partnerApp, "");
+		if (methodName == "AndroidUpdateProvidedPet" && File.Exists(partnerApp)) UnitySendMessage("Setup", "UnlockPet", "24");
 	}
 
 	// Unpaid: failedPurchaseItem. Paid: completePurchaseItem with the purchase's JSON and a signature.
