@@ -27,7 +27,7 @@ public static class Player
 	// The scripts the scene's prefabs carry, so that their clones have run Start before the code calls them.
 	static readonly (string prefab, Type script)[] PrefabScripts = {
 		("prefabCoin", typeof(CoinManager)), ("prefabBigCoin", typeof(CoinManager)), ("prefabBigCoin2", typeof(CoinManager)),
-		("prefabPvpTicket", typeof(PvpTicketManager)) };
+		("prefabPvpTicket", typeof(PvpTicketManager)), ("PetPrefab", typeof(PetMove)), ("ThiefPrefab", typeof(ThiefMove)) };
 	// Balance labels: one scene object each, reached both by UISpriteMgr's field and by this name.
 	static readonly (string field, string name)[] SceneNames = {
 		("MainUICoin", "main_coin"), ("GameUICoin", "game_coin"), ("ShopUICoin", "shop_coin"), ("ShopUIGem", "shop_gem"), ("PetShopUICoin", "pet_coin"), ("PetShopUIGem", "pet_gem"),
@@ -92,6 +92,9 @@ public static class Player
 			for (int i = 0; i < count; i++)
 				list.Add(Blank(info.FieldType.GetGenericArguments()[0], component, field + i));
 		}
+		// The popups' show animations tell their managers when they are done, as the scene wires them.
+		if (component is AttendPopupManager attend) attend.attendPopup.GetComponent<TweenScale>().onFinished = attend.completeShowPopup;
+		if (component is MysteryBoxManager box) box.rewardBg.GetComponent<TweenScale>().onFinished = box.completeShowRewardPopup;
 		if (component is GameMgr gameMgr)
 		{
 			gameMgr.PlayerPrefab.name = "Player_Prefab";

@@ -2068,8 +2068,8 @@ public class GameMgr : MonoBehaviour
 		int price		= 0;
 		bool isDash		= false;
 
-		// Elevator items are charged in coins and all others in gems. The elevator's coins are
-		// deducted by onDashButtonTouch itself.
+		// The elevator is charged in coins, by onDashButtonTouch itself; the high elevator and the
+		// other items in gems, here.
 		if( Singleton<GameData>.Instance.useGameItemList.Contains( GameData.GAME_ITEM.ELEVATOR ) )
 		{
 			onDashButtonTouch();
@@ -2078,7 +2078,8 @@ public class GameMgr : MonoBehaviour
 		else if( Singleton<GameData>.Instance.useGameItemList.Contains( GameData.GAME_ITEM.ELEVATOR_HIGH ) )
 		{
 			price	+= Singleton<GameData>.Instance.gameItemInfoDic[GameData.GAME_ITEM.ELEVATOR_HIGH].price;
-			onDashHighButtonTouch();
+			_dashMaxCount	= Singleton<GameData>.Instance.ELEVATOR_HIGH_MAX_COUNT;
+			_onStartDash();
 			isDash		= true;
 		}
 

@@ -538,6 +538,8 @@ public class ResultPopupManager : MonoBehaviour
 		int nPetGetCount = Singleton<GameData>.Instance.Score;
 		if( Singleton<GameData>.Instance.SelectCharacter == GameData.CHAR_ID.CHAR_ANIMAL)
 			nPetGetCount *= 2;
+		if( Singleton<GameData>.Instance.useGameItemList.Contains( GameData.GAME_ITEM.PET_EXP ) )
+			nPetGetCount *= 2;
 
 		Singleton<UserData>.Instance.updatePetCount( Singleton<UserData>.Instance.selectedPetID, (nOldPetCount + nPetGetCount));
 		

@@ -178,20 +178,38 @@ public class PlayTests : GameTest
 	public void BoostsAreChargedOnceAndTheElevatorRides ()
 	{
 		Start();
-		User.BestScore = 400;
+		User.updatePetUnlock(GameData.PET_ID.PET_DOG);
+		Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.SELECTED_PET, "1");
+		Singleton<SaveData>.Instance.updateSaveData();
+		Start();	// the dog runs beside the player from the start
+		User.BestScore = 500;
 		User.coinCount = 1000;
-		User.gemCount = 100;
+		User.gemCount = 700;
 		Do("tap GameMgr onPlayButtonTouch", "tap InfiniteModeManager onElevatorButtonTouch", "tap InfiniteModeManager onAddGaugeButtonTouch");
 		Climb(1);
 		Assert.Equal("800", Saved(SaveData.SAVE_DATA.COIN_COUNT));
-		Assert.Equal("70", Saved(SaveData.SAVE_DATA.GEM_COUNT));
+		Assert.Equal("670", Saved(SaveData.SAVE_DATA.GEM_COUNT));
 		Do("wait 10");
 		Assert.Equal(251, Game.StaircaseCount);
 		// The tap that goes on after the ride charges nothing again.
 		Climb(1);
 		Assert.Equal(252, Game.StaircaseCount);
 		Assert.Equal("800", Saved(SaveData.SAVE_DATA.COIN_COUNT));
-		Assert.Equal("70", Saved(SaveData.SAVE_DATA.GEM_COUNT));
+		Assert.Equal("670", Saved(SaveData.SAVE_DATA.GEM_COUNT));
+		Climb(1, wrong: true);
+		Over();
+		Assert.Equal(252, User.getPetInfo(GameData.PET_ID.PET_DOG).count);
+		// Double pet exp doubles the pet's count; the high elevator is paid in gems alone.
+		string coins = Saved(SaveData.SAVE_DATA.COIN_COUNT);
+		Do("tap GameMgr onPlayButtonTouch", "tap InfiniteModeManager onDoublePetExpButtonTouch", "tap InfiniteModeManager onElevatorHighButtonTouch");
+		Climb(1);
+		Assert.Equal(coins, Saved(SaveData.SAVE_DATA.COIN_COUNT));
+		Assert.Equal("65", Saved(SaveData.SAVE_DATA.GEM_COUNT));
+		Do("wait 15");
+		Assert.Equal(401, Game.StaircaseCount);
+		Climb(1, wrong: true);
+		Over();
+		Assert.Equal(252 + 2 * 401, User.getPetInfo(GameData.PET_ID.PET_DOG).count);
 	}
 
 	[Fact]

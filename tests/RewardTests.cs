@@ -117,9 +117,11 @@ public class RewardTests : GameTest
 		Start(closeAttendance: false);	// day 7: no coins or gems, a mystery box on close
 		Assert.Equal(1000, User.coinCount);
 		Assert.Equal(50, User.gemCount);
-		Do("tap AttendPopupManager onSelectClosePopup");
+		Do("back");
 		Assert.True(Find("MysteryBoxPopupUI").activeSelf);
 		Assert.Equal(2, User.getHaveCharacterAmount());
+		Do("back");
+		Assert.False(Find("MysteryBoxPopupUI").activeSelf);
 	}
 
 	[Fact]

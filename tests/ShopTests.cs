@@ -93,6 +93,8 @@ public class ShopTests : GameTest
 		Start();
 		Assert.Equal(GameData.PET_ID.PET_CAT, User.selectedPetID);
 		Assert.True(Game.getIsUnlockPet(GameData.PET_ID.PET_CAT));
+		Run(3);
+		Assert.Equal(5, User.getPetInfo(GameData.PET_ID.PET_CAT).count);
 		User.gemCount = 1000;
 		Do("tap GameMgr onPetShopButtonTouch");
 		for (int i = 0; i < 5; i++) Do("tap PetShopManager onPetShopLeftButtonTouch");

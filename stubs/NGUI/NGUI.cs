@@ -20,11 +20,19 @@ public class UISprite : UIWidget {
 	}
 }
 
-// Nothing is drawn, so there is nothing to wait for: PlayForward switches a tween on at its end
-// and ResetToBeginning has nothing to put back.
+// Nothing is drawn, so there is nothing to wait for: PlayForward switches a tween on at its end, a
+// tween that plays reaches its end in its first frame and calls onFinished (the scene's On Finished
+// list, a plain assignable delegate), and ResetToBeginning makes it play again when next shown.
 public class UITweener : MonoBehaviour {
+	bool finished;
+	public System.Action onFinished;
 	public void PlayForward () { enabled = true; }
-	public void ResetToBeginning () {}
+	public void ResetToBeginning () { finished = false; }
+	void Update () {
+		if (finished) return;
+		finished = true;
+		if (onFinished != null) onFinished();
+	}
 }
 public class TweenAlpha : UITweener {}
 public class TweenScale : UITweener {
