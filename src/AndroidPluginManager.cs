@@ -146,7 +146,9 @@ public class AndroidPluginManager : MonoBehaviour
     /// </summary>
     public void AndroidPluginSetLeaderboard(int score)                                          
     {
-        GPGSManager.getInstance().setScore(GameData.MODE_ID.NORMAL, score);
+        // Every mode but time attack (whose score is a time) also posts to the stairs board.
+        if(GameData.Instance.SelectMode != GameData.MODE_ID.TIME_ATTACK)
+            GPGSManager.getInstance().setScore(GameData.MODE_ID.NORMAL, score);
         
         if(GameData.Instance.SelectMode == GameData.MODE_ID.TIME_ATTACK)
         {

@@ -545,8 +545,6 @@ public class ResultPopupManager : MonoBehaviour
 		
 		// CONDITION
 		Singleton<UserData>.Instance.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_SPECIAL]++;
-
-		Singleton<SaveData>.Instance.setData( SaveData.SAVE_DATA.CONDITION , Singleton<SaveData>.Instance.getDictionaryToString( Singleton<UserData>.Instance.conditionDictionary));
 		
 		// UNLOCK CHAR SHOW
 		Singleton<GameData>.Instance.UIMgr.GetComponent<UISpriteMgr>().UnLookCharacterShow();
@@ -563,6 +561,7 @@ public class ResultPopupManager : MonoBehaviour
 		// Bonus and map counts are updated before updateSaveData writes everything out. The reset
 		// call comes last so it runs after all result data is stored.
 		_updateBonusPanel();
+		Singleton<SaveData>.Instance.setData( SaveData.SAVE_DATA.CONDITION , Singleton<SaveData>.Instance.getDictionaryToString( Singleton<UserData>.Instance.conditionDictionary));
 		Singleton<SaveData>.Instance.updateSaveData();
 		Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().onResetButtonTouch();
 	}

@@ -1516,7 +1516,7 @@ class UISpriteMgr : MonoBehaviour
 
         if (_isShowInMobi)
         {
-            AndroidPluginManager.GetInstance().AndroidPluginShowInterstitial();
+            AndroidPluginManager.GetInstance().AndroidPluginShowInMobiInterstitial();
             return;
         }
 
@@ -1533,10 +1533,11 @@ class UISpriteMgr : MonoBehaviour
 
         // Analytics
         AnalyticsEventManager.getInstance().sendSelectedCharacter(Singleton<GameData>.Instance.SelectCharacter);
-        AnalyticsEventManager.getInstance().sendNowScore(Singleton<GameData>.Instance.SelectMode, Singleton<GameData>.Instance.Score);
 
         OverUI.SetActive(true);
         OverUI.GetComponent<ResultPopupManager>().showResultPopup();
+        // The result has set Score to this run's.
+        AnalyticsEventManager.getInstance().sendNowScore(Singleton<GameData>.Instance.SelectMode, Singleton<GameData>.Instance.Score);
     }
 
     public void showInterstitialAd(bool isOnlyAdMob = false)

@@ -119,6 +119,7 @@ public class PlayTests : GameTest
 		Assert.Equal("3980", Saved(SaveData.SAVE_DATA.TIME_SCORE));
 		Assert.Equal("0:39.80", Result.ScoreLabel.text);
 		Assert.Contains("YOUR_LEADERBOARD_ID_TIME_ATTACK\t39800", Board);
+		Assert.DoesNotContain("YOUR_LEADERBOARD_ID_NORMAL", Board);
 	}
 
 	[Fact]

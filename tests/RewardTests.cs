@@ -191,7 +191,8 @@ public class RewardTests : GameTest
 		Assert.Equal(1, Count(Output, ad));
 		Do("wait 20");
 		Run(1);
-		Assert.Equal(2, Count(Output, ad));
+		Assert.Equal(1, Count(Output, ad));
+		Assert.Contains("[Android] AndroidShowInMobiInterstitial", Output);	// the networks take turns
 	}
 
 	[Fact]

@@ -146,8 +146,8 @@ public class ShopTests : GameTest
 		Do("tap MapShopManager onMapSelectButtonTouch");
 		Assert.Equal("1", Saved(SaveData.SAVE_DATA.SELECTED_MAP));
 		Run(2);
-		Assert.Equal(2, User.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_JUNGLE]);
 		Start();
+		Assert.Equal(2, User.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_JUNGLE]);
 		Assert.Equal(GameData.MAP_ID.MAP_JUNGLE, User.selectedMapID);
 		Assert.True(Game.getIsUnlockMap(GameData.MAP_ID.MAP_JUNGLE));
 	}
