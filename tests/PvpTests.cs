@@ -1,5 +1,5 @@
 // Realtime PvP (jobs 13-15): lobby and matchmaking against the stand-in peer that returns the player's own
-// messages, the race to its result, rematch and leave, and the tickets that pay for a match.
+// messages and races as the player's previous race, the race to its result, rematch and leave, and the tickets.
 using System;
 using UnityEngine;
 using Xunit;
@@ -49,30 +49,45 @@ public class PvpTests : GameTest
 	}
 
 	[Fact]
-	public void RaceEndsInATieThenRematchAndLeave ()
+	public void RacesAgainstThePreviousRaceDrawWinAndLoseThenLeave ()
 	{
-		Begin(2);
+		Begin(3);
 		Do("tap MatchPopup onStartPVP");
 		WaitState(GPGSManager.REQUEST_STATE.PLAY_GAME);
 		Climb(2);
 		Climb(1, wrong: true);
 		WaitResult();
 		RealTimePlayResult result = Panel<RealTimePlayResult>();
-		Assert.True(result.playerDrawSprite.activeSelf);	// the peer mirrors the climb: equal scores
+		Assert.True(result.playerDrawSprite.activeSelf);	// the first race meets the echo: equal scores
 		Assert.Equal("2", result.playerScoreLabel.text);
 		Assert.Equal("2", result.enemyScoreLabel.text);
 		Assert.Equal("0", Saved(SaveData.SAVE_DATA.WIN_COUNT));
 		Assert.Equal("0", Saved(SaveData.SAVE_DATA.LOSE_COUNT));
 		Assert.Equal("2", Saved(SaveData.SAVE_DATA.TOTAL_SCORE));
-		Assert.Equal("1", Saved(SaveData.SAVE_DATA.PVP_TICKET));
+		Assert.Equal("2", Saved(SaveData.SAVE_DATA.PVP_TICKET));
 
 		Do("tap RealTimePlayResult onReMatch", "wait 0.5");	// the peer asks back for a rematch
 		Assert.Equal("Your opponent wants a rematch!", result.descriptionLabel.GetComponent<UILabel>().text);
 		Do("tap RealTimePlayResult onReMatch");
 		WaitState(GPGSManager.REQUEST_STATE.PLAY_GAME);
-		Assert.Equal("0", Saved(SaveData.SAVE_DATA.PVP_TICKET));
+		int gems = User.gemCount;
+		Climb(4);	// past the previous race: the peer falls at 2
 		WaitResult();
-		Assert.Equal("0", result.playerScoreLabel.text);
+		Assert.True(result.playerWinSprite.activeSelf);
+		Assert.Equal("2", result.enemyScoreLabel.text);
+		Assert.Equal((gems + 3).ToString(), Saved(SaveData.SAVE_DATA.GEM_COUNT));
+		Assert.Equal("1", Saved(SaveData.SAVE_DATA.WIN_COUNT));
+		Assert.Equal("1", Saved(SaveData.SAVE_DATA.DAILY_COUNT));
+
+		Do("tap RealTimePlayResult onReMatch", "wait 0.5", "tap RealTimePlayResult onReMatch");
+		WaitState(GPGSManager.REQUEST_STATE.PLAY_GAME);
+		Assert.Equal("0", Saved(SaveData.SAVE_DATA.PVP_TICKET));
+		Climb(1);
+		Climb(1, wrong: true);	// short of the previous race: the peer climbs on to 4
+		WaitResult();
+		Assert.True(result.playerLoseSprite.activeSelf);
+		Assert.Equal("4", result.enemyScoreLabel.text);
+		Assert.Equal("1", Saved(SaveData.SAVE_DATA.LOSE_COUNT));
 		Assert.True(result.rematchButtonOff.activeSelf);	// no ticket left for another
 
 		Do("tap RealTimePlayResult onExit", "wait 1");
@@ -153,7 +168,7 @@ public class PvpTests : GameTest
 		Assert.False(popup.tnkVideoButton.activeSelf);	// once a day
 		Assert.Equal("ui_pvp_start_button", popup.pvpStartButton.GetComponent<UISprite>().spriteName);
 
-		User.dailyCount = 9;	// PvP wins of the day (the mirroring peer only ties)
+		User.dailyCount = 9;	// PvP wins of the day
 		Do("tap MatchPopup onExit", "tap GameMgr onPlayRealTimeButtonTouch");
 		Assert.False(popup.dailyCompleteButton.activeSelf);
 		User.dailyCount = 10;
