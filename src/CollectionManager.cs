@@ -103,7 +103,8 @@ public class CollectionManager : MonoBehaviour {
         int nowCount = 0;
 
         // Loops over character IDs 0 to 75, skipping the CHAR_NON and CHAR_MAX sentinels. Skin 0
-        // is the default skin and is never counted as collected.
+        // is the default skin and is never counted as collected, nor are the skins of inactive
+        // characters, which the maximum leaves out too.
         for (int i = 0; i < 76; i++)
         {
             GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
@@ -118,7 +119,7 @@ public class CollectionManager : MonoBehaviour {
                 if (j == 0)
                     continue;
 
-                if (Singleton<UserData>.Instance.charSkinIsUnlockDictionary[charID].Contains(j))
+                if (infoData.isActive && Singleton<UserData>.Instance.charSkinIsUnlockDictionary[charID].Contains(j))
                     nowCount++;
             }
         }
@@ -621,6 +622,19 @@ public class CollectionManager : MonoBehaviour {
 
                 _setCharacterCollection();
             }
+
+            else
+            {
+                int count = _getMaxSkinCount();
+
+                if (_collectionIndex > 0)
+                    _collectionIndex--;
+
+                else
+                    _collectionIndex = (count - 1) / 16;
+
+                _setSkinCollection();
+            }
         }
 
         else
@@ -666,6 +680,19 @@ public class CollectionManager : MonoBehaviour {
                     _collectionIndex = 0;
 
                 _setCharacterCollection();
+            }
+
+            else
+            {
+                int count = _getMaxSkinCount();
+
+                if (_collectionIndex < (count - 1) / 16)
+                    _collectionIndex++;
+
+                else
+                    _collectionIndex = 0;
+
+                _setSkinCollection();
             }
         }
 

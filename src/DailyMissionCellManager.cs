@@ -23,6 +23,7 @@ public class DailyMissionCellManager : MonoBehaviour {
     {
         completeText.SetActive(false);
         completeBar.SetActive(false);
+        gaugeLabel.enabled = true;
 
         GameData.DAILY_MISSION_TYPE type = dailyMissionData.type;
         int count = dailyMissionData.count;

@@ -35,8 +35,12 @@ public class InfiniteModeManager : MonoBehaviour
     public void updateInfiniteMode()
     {
         // The list is emptied each time the screen opens, so boosts start off until turned on
-        // again.
+        // again, and their buttons and gauge show them off.
         Singleton<GameData>.Instance.useGameItemList.Clear();
+        _offAddGaugeItem();
+        _offDoublePetExpItem();
+        _offElevatorItem();
+        _offElevatorHighItem();
 
         dashPanel.SetActive(false);
         dashHighPanel.SetActive(false);

@@ -112,6 +112,10 @@ public class MissionManager : MonoBehaviour
 		}
 		else {
 
+			missionDailyMysteryBox.GetComponent<UISprite>().spriteName = "ui_mission_daily_bottom_box";
+
+			missionDailyRewardButton.SetActive( true );
+
 			if( Singleton<UserData>.Instance.isCompleteDailyMission( ) ) {
 				
 				_isActiveMysteryBox = true;

@@ -165,9 +165,9 @@ public class PetShopManager : MonoBehaviour {
 			{
 				int petLevel = Singleton<UserData>.Instance.getPetLevel( Singleton<UserData>.Instance.selectedPetID );
 				
-				// Raiky and Fox at level 3 have their own clip. Other pets use the PetSoundList
-				// clip, which is null when sound is off.
-				if( petLevel == 3 )
+				// Raiky and Fox at level 3 have their own clip when sound is on. Otherwise the
+				// PetSoundList clip is used, which is null when sound is off.
+				if( petLevel == 3 && Singleton<GameData>.Instance.Sound )
 				{
 					_audio.PlayOneShot( soundPetRaiky3 );
 				}
@@ -179,7 +179,7 @@ public class PetShopManager : MonoBehaviour {
 			else if( Singleton<UserData>.Instance.selectedPetID == GameData.PET_ID.PET_FOX )
 			{
 				int petLevel = Singleton<UserData>.Instance.getPetLevel( Singleton<UserData>.Instance.selectedPetID );
-				if( petLevel == 3 )
+				if( petLevel == 3 && Singleton<GameData>.Instance.Sound )
 				{
 					_audio.PlayOneShot( soundPetFox3 );
 				}	

@@ -1320,6 +1320,12 @@ class UISpriteMgr : MonoBehaviour
             {
                 Singleton<GameData>.Instance.nVideoCount++;
             }
+
+            // The play count is saved once a run, when its game screen first opens.
+            Singleton<UserData>.Instance.PlayCount++;
+
+            Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.PLAY_COUNT, Singleton<UserData>.Instance.PlayCount.ToString());
+            Singleton<SaveData>.Instance.updateSaveData();
 		}
 
         bonusUpButton.SetActive(false);
@@ -1383,12 +1389,6 @@ class UISpriteMgr : MonoBehaviour
                 GameObject.Find("bgRight").GetComponent<UISprite>().spriteName = "ui_tutorial_layer_2";
             }
         }
-        
-        // The play count is saved the moment each game screen opens, before the run ends.
-        Singleton<UserData>.Instance.PlayCount++;
-
-        Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.PLAY_COUNT, Singleton<UserData>.Instance.PlayCount.ToString());
-        Singleton<SaveData>.Instance.updateSaveData();
 
 		GameObject.Find("ScoreNew").GetComponent<UISprite>().enabled = false;
 		GameObject.Find("Score").GetComponent<UILabel>().transform.localScale = new Vector3(1, 1, 1);
@@ -1966,7 +1966,7 @@ class UISpriteMgr : MonoBehaviour
 
         int coinMultiple = 1;
 
-        if(Singleton<GameData>.Instance.SelectPet == GameData.PET_ID.PET_GOLDENPIG)
+        if(Singleton<UserData>.Instance.selectedPetID == GameData.PET_ID.PET_GOLDENPIG)
         {
             CoinX2.SetActive(true);
             CoinX2.transform.localPosition = new Vector3(25.0f, yPos[index]+defaultYPos, 0f);
@@ -1981,7 +1981,7 @@ class UISpriteMgr : MonoBehaviour
             index++;
         }
 
-        // The coin multiplier comes only from the selected pet: 2 with the golden pig, otherwise
+        // The coin multiplier comes only from the equipped pet: 2 with the golden pig, otherwise
         // 1.
         Singleton<UserData>.Instance.multipleCoin = coinMultiple;
     }
@@ -2273,11 +2273,13 @@ class UISpriteMgr : MonoBehaviour
         CoinShopAndroidFree2.SetActive(false);
         CoinShopAndroidFree3.SetActive(false);
 
-        // With three offerwalls, none of the free rows is turned on here; only the background
-        // grows. With two or one, the matching rows show and the background height shrinks to
-        // match. Any other count leaves the layout as it is.
+        // One free row shows for each offerwall, and the background height grows to match. Any
+        // other count leaves the layout as it is.
         if(Singleton<GameData>.Instance.offerwallList.Count == 3)
         {
+            CoinShopAndroidFree1.SetActive(true);
+            CoinShopAndroidFree2.SetActive(true);
+            CoinShopAndroidFree3.SetActive(true);
             CoinShopBg.transform.localScale = new Vector3(6, 4.7f, 1);
         }
         else if(Singleton<GameData>.Instance.offerwallList.Count == 2)

@@ -202,7 +202,9 @@ public class PlayTests : GameTest
 		Assert.Equal(252, User.getPetInfo(GameData.PET_ID.PET_DOG).count);
 		// Double pet exp doubles the pet's count; the high elevator is paid in gems alone.
 		string coins = Saved(SaveData.SAVE_DATA.COIN_COUNT);
-		Do("tap GameMgr onPlayButtonTouch", "tap InfiniteModeManager onDoublePetExpButtonTouch", "tap InfiniteModeManager onElevatorHighButtonTouch");
+		Do("tap GameMgr onPlayButtonTouch");
+		Assert.False(Find("InfiniteModeManager").GetComponent<InfiniteModeManager>().addGaugeButtonOn.activeSelf);	// off again, as its list
+		Do("tap InfiniteModeManager onDoublePetExpButtonTouch", "tap InfiniteModeManager onElevatorHighButtonTouch");
 		Climb(1);
 		Assert.Equal(coins, Saved(SaveData.SAVE_DATA.COIN_COUNT));
 		Assert.Equal("65", Saved(SaveData.SAVE_DATA.GEM_COUNT));

@@ -36,6 +36,9 @@ public class RewardTests : GameTest
 		Assert.Equal(9, Saved(SaveData.SAVE_DATA.MYSTERY_ITEM_LIST).Split(',').Length);
 		Do("tap MysteryBoxManager onSelectClosePopup", "tap GameMgr onMissionButtonTouch", "tap MissionManager onSelectGetReward");
 		Assert.Equal("1", Saved(SaveData.SAVE_DATA.MISSION_DAILY_COMPLETE_COUNT));	// once a day
+		User.missionDailyCompleteDate = 0;	// the next day comes in this session: its reward can be claimed again
+		Do("tap MissionManager onSelectCloseButton", "tap Setup SetDifferentTime false", "tap GameMgr onMissionButtonTouch");
+		Assert.True(Find("missionDailyRewardButton").activeSelf);
 	}
 
 	[Fact]
@@ -206,7 +209,8 @@ public class RewardTests : GameTest
 		Assert.Contains("[TnkAd] popupAdList COIN", Output);
 		Assert.Equal("150", Saved(SaveData.SAVE_DATA.GEM_COUNT));
 		Assert.Equal("150", Saved(SaveData.SAVE_DATA.COIN_INCENTIVE));
-		Do("tap Setup SetTapjoy id", "tap Setup SetValuePotion id", "tap GameMgr onGemBgButtonTouch", "tap GemShopManager showOfferwall2", "tap GemShopManager showOfferwall3");
+		Do("tap Setup SetValuePotion id", "tap Setup SetTapjoy id", "tap GameMgr onGemBgButtonTouch", "tap GemShopManager showOfferwall2", "tap GemShopManager showOfferwall3");
+		Assert.True(UI.CoinShopAndroidFree3.activeSelf);	// a free row for each of the three
 		Assert.Contains("[Android] AndroidShowTapjoyOfferwall", Output);
 		Assert.Contains("[Android] AndroidOpenValuepotionOfferwall", Output);
 		Do("tap Setup UpdateTapjoyCoin 300", "tap Setup UpdateValuePotionGem 40", "tap Setup UpdateValuePotionGem 40");
