@@ -1555,6 +1555,9 @@ public class GameData : Singleton<GameData>
 		// The reward flag is reset first so the value saved below is false for the new set of
 		// missions.
 		Singleton<UserData>.Instance.isGetDailyMissionReward = false;
+		// The list is cleared before the new missions are added, so missions from earlier days do
+		// not pile up.
+		Singleton<UserData>.Instance.dailyMissionDataList.Clear();
 
 		//1개 까지는 샐러리맨만 가지고 있을 것
 		if(charAmount == 1){
@@ -1562,12 +1565,9 @@ public class GameData : Singleton<GameData>
 			GameData.CHAR_ID charID = CHAR_ID.CHAR_SALESMAN;
 			int nowCount = 0;
 
+			Singleton<UserData>.Instance.missionDailyCompleteDate = nowDay;
 			Singleton<UserData>.Instance.addDailyMissionData(GameData.DAILY_MISSION_TYPE.TOTAL, charID, nowCount, 0, condition);
 		}else{
-			// The list is cleared before the two new missions are added, so missions from earlier
-			// days do not pile up.
-			Singleton<UserData>.Instance.dailyMissionDataList.Clear();
-
 			int rand = 0;
 			int condition = 1500;//1500
 			//모든 캐릭터중 새로운 캐릭터 생성

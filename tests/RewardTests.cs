@@ -17,6 +17,12 @@ public class RewardTests : GameTest
 	public void DailyMissionsOpenTheMysteryBox ()
 	{
 		Start();
+		Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.MISSION_DAILY_IS_GET_REWARD, "True");	// claimed on an earlier day
+		Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.MISSION_DAILY_COMPLETE_DATE, "0");
+		Singleton<SaveData>.Instance.updateSaveData();
+		Start();	// the new day's set replaces the old one
+		Assert.Single(User.dailyMissionDataList);
+		Assert.Equal(Game.getNowDay(), User.missionDailyCompleteDate);
 		Do("tap GameMgr onMissionButtonTouch", "tap MissionManager onSelectGetReward");
 		Assert.True(Find("MissionUI").activeSelf);	// not done yet: the claim does nothing
 		Assert.Equal(0, User.missionDailyCompleteCount);
