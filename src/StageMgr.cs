@@ -703,14 +703,13 @@ public class StageMgr : MonoBehaviour {
     {
         if (Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.MEGAVOLT)
         {
-            bool isVoltStairs = true;
+            bool isVoltStairs = false;
 
-            // voltNextStairs counts down per block. When it reaches 0 that block is left clear and
-            // a new interval is rolled, so every other block is marked. The first gap is made this
-            // way.
+            // voltNextStairs counts down per block. When it reaches 0 that block is marked as a
+            // lightning stair and a new interval is rolled; the blocks between are left clear.
             if (Singleton<GameData>.Instance.voltNextStairs <= 0)
             {
-                isVoltStairs = false;
+                isVoltStairs = true;
                 _setVoltStairs();
             }
             else

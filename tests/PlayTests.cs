@@ -169,6 +169,8 @@ public class PlayTests : GameTest
 		Start();
 		Mode(GameData.MODE_ID.MEGAVOLT);
 		Do("tap GameMgr onPlayButtonTouch");
+		var volt = Mgr.Stage.GetComponent<StageMgr>().isOnVoltList;
+		Assert.True(volt.Count(v => v) * 2 < volt.Count);	// one lightning stair in every 3 to 5
 		Climb(8);
 		Do("wait 10");
 		Assert.Equal(GameData.UI_SCENE.UI_OVER, Game.UIScene);
