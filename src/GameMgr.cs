@@ -2438,6 +2438,8 @@ public class GameMgr : MonoBehaviour
 	//==============================================================
 	private void onHardButtonTouch()
 	{
+		Singleton<UserData>.Instance.gameMode			= GameData.MODE_ID.HARD;
+		
 		updateGameModeButton();
 		
 		Destroy( Stage );
@@ -2611,7 +2613,7 @@ public class GameMgr : MonoBehaviour
 				}
 			}
 
-			return Singleton<LanguageMgr>.Instance.GetFaceBookMessage( 0, Singleton<UserData>.Instance.VoltScore );
+			return Singleton<LanguageMgr>.Instance.GetFaceBookMessage( 0, Singleton<GameData>.Instance.Score );
 		}
 		else if( Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.HARD )
 		{
