@@ -47,8 +47,7 @@ public class ScrollingMap : MonoBehaviour {
 	/// </summary>
 	public void initScrollingMap(GameData.MAP_ID mapID){
 		// These are cleared before the switch so a second call, on a level change, does not append
-		// to the old sequence or keep old tiles. countIndex is zeroed below, but endBg is not
-		// reset here.
+		// to the old sequence or keep old tiles. countIndex and endBg are reset below.
 		bgTypeList.Clear ();
 		nextMap = 0;
 		for(int i = 0; i<listBG.Count; i++){
@@ -605,6 +604,7 @@ public class ScrollingMap : MonoBehaviour {
 
 		}
 		countIndex = 0;
+		endBg = 3;
 		// All tiles share the first sprite's bounds, so every background in a level's list is
 		// expected to be the same height as the prefab sprite.
 		SpriteSize = _bgObj.transform.GetComponent<tk2dSprite>().GetBounds().size;
