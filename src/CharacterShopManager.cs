@@ -1105,10 +1105,10 @@ public class CharacterShopManager : MonoBehaviour
         }
 
         // CharacterSound returns null when sound is off. The purchase sound is played only when
-        // Music is on.
+        // Sound is on.
         _audio.PlayOneShot(CharacterSound());
 
-        if (Singleton<GameData>.Instance.Music)
+        if (Singleton<GameData>.Instance.Sound)
         {
             _audio.PlayOneShot(SoundBuy);
         }

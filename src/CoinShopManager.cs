@@ -147,7 +147,7 @@ public class CoinShopManager : MonoBehaviour {
         Singleton<GameData>.Instance.UIMgr.GetComponent<UISpriteMgr>().updateGem();
         Singleton<GameData>.Instance.UIMgr.GetComponent<UISpriteMgr>().updateCoin();
 
-        if (Singleton<GameData>.Instance.Music)
+        if (Singleton<GameData>.Instance.Sound)
             _audio.PlayOneShot(Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().SoundBuy);
 
         gemLabel.text = Singleton<UserData>.Instance.gemCount.ToString();

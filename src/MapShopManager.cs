@@ -252,7 +252,7 @@ public class MapShopManager : MonoBehaviour
         // Coins are only checked before the confirmation panel opens, not again here.
         Singleton<UserData>.Instance.coinCount -= price;
 
-        if (Singleton<GameData>.Instance.Music == true)
+        if (Singleton<GameData>.Instance.Sound == true)
         {
             _audio.PlayOneShot(Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().SoundBuy);
         }

@@ -649,8 +649,8 @@ public class PetShopManager : MonoBehaviour {
 			GameObject.Find("pet_gem").GetComponent<UILabel>().text = Singleton<UserData>.Instance.gemCount.ToString();
 		}
 		
-		// The buy sound depends on the Music flag, not on Sound.
-		if( Singleton<GameData>.Instance.Music == true )
+		// The buy sound depends on the Sound flag, as every sound effect does.
+		if( Singleton<GameData>.Instance.Sound == true )
 		{
 			_audio.PlayOneShot( Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().SoundBuy );
 		}
