@@ -369,7 +369,7 @@ public class PlayerEnemyMove : MonoBehaviour
         if (isDrop)
         {
             if (Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock.Count <= _nowStairsCount + 1
-                        || Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount].objBlock == null)
+                        || Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount + 1].objBlock == null)
             {
                 playDropAni();
                 return;
@@ -402,9 +402,8 @@ public class PlayerEnemyMove : MonoBehaviour
 
             Vector2 stairPivot = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().StaircaseSize;
             Vector3? nextStonePos = null;
-            // Checks the current block, then reads the next block's position; the next block may
-            // still be null.
-            if (Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount].objBlock != null)
+            // Reads the next block's position only when that block's object exists.
+            if (Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount + 1].objBlock != null)
             {
                 nextStonePos = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount + 1].objBlock.transform.position - new Vector3(0, stairPivot.y / 2, 0);
             }
