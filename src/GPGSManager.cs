@@ -677,6 +677,7 @@ public class GPGSManager : RealTimeMultiplayerListener {
 
     // 상대방 재경기 요청
     public void sendRequestRematch() {
+        _requestState = REQUEST_STATE.REQUEST_REMATCH;
         JsonData sendReMatchData = new JsonData();
         sendReMatchData["type"] = (Convert.ToInt32(GPGS_DATA_TYPE.REQUEST_REMATCH)).ToString();
         getInstance().sendMessage(sendReMatchData.ToJson());
@@ -884,18 +885,20 @@ public class GPGSManager : RealTimeMultiplayerListener {
             Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().PlayerEnemy.GetComponent<PlayerEnemyMove>().updateStairsCount(tempContinueType, tempCount);
         }
         else if (tempGPGSDataType == GPGS_DATA_TYPE.REQUEST_REMATCH) {
-            // Only a flag is set here. The rematch is acknowledged through
-            // REQUEST_REMATCH_COMPLETE elsewhere.
+            // A flag is set here and the request is acknowledged with REQUEST_REMATCH_COMPLETE.
             _isRequestRematch = true;
 
             if (_actionDescriptionText != null) {
                 _actionDescriptionText(Singleton<LanguageMgr>.Instance.getResponseRematch());
             }
+
+            _sendRequestRematchComplete();
         }
         else if (tempGPGSDataType == GPGS_DATA_TYPE.REQUEST_REMATCH_COMPLETE) {
             // The acknowledgement only counts while this side is waiting on its own rematch
-            // request. It disables the match button so the request cannot be sent twice.
-            if (_requestState == REQUEST_STATE.REQUEST_REMATCH) {
+            // request and the opponent has not asked too (then the match button accepts). It
+            // disables the match button so the request cannot be sent twice.
+            if (_requestState == REQUEST_STATE.REQUEST_REMATCH && !_isRequestRematch) {
                 if (_actionDescriptionText != null) {
                     _actionDescriptionText(Singleton<LanguageMgr>.Instance.getRequestRematch());
                 }
