@@ -858,8 +858,9 @@ public class GPGSManager : RealTimeMultiplayerListener {
             _sendReadyComplete();
         }
         else if (tempGPGSDataType == GPGS_DATA_TYPE.CHECK_READY_COMPLETE) {
-            // CHECK_READY_COMPLETE is accepted in any state, unlike the other COMPLETE messages.
-            _playGame();
+            if (_requestState == REQUEST_STATE.READY_OK) {
+                _playGame();
+            }
         }
         else if (tempGPGSDataType == GPGS_DATA_TYPE.PLAY_DATA) {
             int tempContinueValue;

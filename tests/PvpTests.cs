@@ -40,7 +40,9 @@ public class PvpTests : GameTest
 		WaitState(GPGSManager.REQUEST_STATE.COMPLETE_SHOW_MATCH_PANEL);
 		Assert.Equal(Gpgs.playerInfo.name, Panel<PvpInfoPopup>().enemyNameLabel.text);	// the peer sent our own data back
 		WaitState(GPGSManager.REQUEST_STATE.PLAY_GAME);
+		Gpgs.sendCheckReady();	// a ready check sent twice: its late acknowledgement changes nothing
 		Do("wait 3");
+		Assert.Equal(GPGSManager.REQUEST_STATE.PLAY_GAME, Gpgs.requestState);
 		Assert.Equal(GameData.UI_SCENE.UI_GAMEING, Game.UIScene);
 		Assert.Equal(GameData.MODE_ID.REALTIME, Game.SelectMode);
 		Assert.Equal(1, User.pvpTicketCount);
