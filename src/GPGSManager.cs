@@ -473,9 +473,9 @@ public class GPGSManager : RealTimeMultiplayerListener {
         // the same role are paired. Plain quick matches use 2, or 3 for stronger players.
         uint role = 2;
 
-        // A nonzero room number is offset by 1000 so friend rooms never share a role with the
-        // plain quick-match values 2 and 3. Example: room 5 becomes role 1005. Friend matches also
-        // get the longer disconnect limit.
+        // A nonzero room number (a friend room, or 1 for the hard match) is offset by 1000 so it
+        // never shares a role with the plain quick-match values 2 and 3. Example: room 5 becomes
+        // role 1005. These matches also get the longer disconnect limit.
         if (roomNumber != 0) {
             role = roomNumber + 1000;
             _maxDisconnectTime = MAX_DISCONNECT_FRIEND_TIME;

@@ -174,11 +174,11 @@ public class MatchPopup : MonoBehaviour
 				Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().matchGamePanel.SetActive(true);
 				
 				if (_isActiveWorldPvp) {
-					GPGSManager.getInstance ().startQuickGame (0);
+					GPGSManager.getInstance ().startQuickGame ((uint)channel);
 					Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().matchGamePanel.GetComponent<PvpInfoPopup>().updatePopup(string.Empty);
 				} else {
 					// Both friends enter the same room name, so they get the same number here.
-					// World matches pass 0 instead.
+					// World matches pass their channel instead: 0, or 1 for the hard match.
 					uint hashCode = Singleton<GameData>.Instance.textToUInt (roomNameText);
 					GPGSManager.getInstance ().startQuickGame (hashCode);
 					Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().matchGamePanel.GetComponent<PvpInfoPopup>().updatePopup(roomNameText);
