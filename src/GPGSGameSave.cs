@@ -144,9 +144,8 @@ public class GPGSGameSave
 	public Texture2D getScreenshot()
 	{
 		Texture2D texture = new Texture2D (720, 1280);
-		// Integer division: for widths under 1024 the height is 0, and for a width of 1080 it is 1
-		// * 700 = 700.
-		texture.ReadPixels (new Rect(0, 0, Screen.width, Screen.width / 1024 * 700), 0, 0);
+		// The height is 700/1024 of the width: 720 gives 492.1875, 1080 gives 738.28125.
+		texture.ReadPixels (new Rect(0, 0, Screen.width, Screen.width / 1024f * 700), 0, 0);
 
 		return texture;
 	}
