@@ -184,9 +184,8 @@ public class RealTimePlayResult : MonoBehaviour
 			playerWinSprite.SetActive(true);
 			enemyLoseSprite.SetActive(true);
 
-			// This assignment happens after enemyIconSprite was set above, so it does not change
-			// the shown icon.
-			enemyIconName = Singleton<GameData>.Instance.CharacterPath[GPGSManager.getInstance().enemyInfo.charID].aniName.iconNameOff;
+			// The losing opponent's icon is dimmed.
+			enemyIconSprite.spriteName = Singleton<GameData>.Instance.CharacterPath[GPGSManager.getInstance().enemyInfo.charID].aniName.iconNameOff;
 
 			GPGSManager.getInstance().playerInfo.nowWinCount++;
 			GPGSManager.getInstance().playerInfo.winCount++;
@@ -206,8 +205,8 @@ public class RealTimePlayResult : MonoBehaviour
 			playerLoseSprite.SetActive(true);
 			enemyWinSprite.SetActive(true);
 
-			// Set after playerIconSprite was assigned, so the shown icon does not change.
-			playerIconName = Singleton<GameData>.Instance.CharacterPath[Singleton<GameData>.Instance.SelectCharacter].aniName.iconNameOff;
+			// The losing player's icon is dimmed.
+			playerIconSprite.spriteName = Singleton<GameData>.Instance.CharacterPath[Singleton<GameData>.Instance.SelectCharacter].aniName.iconNameOff;
 
 			GPGSManager.getInstance().enemyInfo.nowWinCount++;
 			GPGSManager.getInstance().enemyInfo.winCount++;
