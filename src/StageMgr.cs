@@ -391,11 +391,10 @@ public class StageMgr : MonoBehaviour {
         GameObject clone_1 = Instantiate(prefabBest, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
         string bestCharIconName = string.Empty;
 
-        // When the opponent's character is owned, the icon name is taken from the player's own
-        // selected character.
+        // When the opponent's character is owned, the icon name is taken from that character.
         if(Singleton<UserData>.Instance.existCharacter(GPGSManager.getInstance().enemyInfo.charID))
         {
-            bestCharIconName = Singleton<GameData>.Instance.CharacterPath[Singleton<GameData>.Instance.SelectCharacter].aniName.bestName;
+            bestCharIconName = Singleton<GameData>.Instance.CharacterPath[GPGSManager.getInstance().enemyInfo.charID].aniName.bestName;
         }
         else
         {
