@@ -88,6 +88,9 @@ public class MatchPopup : MonoBehaviour
 			
 			nextLevelIcon.spriteName	= GPGSManager.getInstance ().getPvpLevelName (GPGSManager.MAX_PVP_LEVEL);
 		} else {
+			nextLevelLabel.enabled		= true;
+			dailyMissionComplete.SetActive (false);
+			dailyWin.SetActive (true);
 			int nextLevel = GPGSManager.getInstance ().getPvpLevel (info.winCount);
 
 			string sNextLabel = dailyCount+"/"+dailyMax;
