@@ -473,9 +473,9 @@ public class GPGSManager : RealTimeMultiplayerListener {
         // the same role are paired. Plain quick matches use 2, or 3 for stronger players.
         uint role = 2;
 
-        // A nonzero room number is offset by 1000 so friend rooms never share a role with the
-        // plain quick-match values 2 and 3. Example: room 5 becomes role 1005. Friend matches also
-        // get the longer disconnect limit.
+        // A nonzero room number (a friend room, or 1 for the hard match) is offset by 1000 so it
+        // never shares a role with the plain quick-match values 2 and 3. Example: room 5 becomes
+        // role 1005. These matches also get the longer disconnect limit.
         if (roomNumber != 0) {
             role = roomNumber + 1000;
             _maxDisconnectTime = MAX_DISCONNECT_FRIEND_TIME;
@@ -677,6 +677,7 @@ public class GPGSManager : RealTimeMultiplayerListener {
 
     // 상대방 재경기 요청
     public void sendRequestRematch() {
+        _requestState = REQUEST_STATE.REQUEST_REMATCH;
         JsonData sendReMatchData = new JsonData();
         sendReMatchData["type"] = (Convert.ToInt32(GPGS_DATA_TYPE.REQUEST_REMATCH)).ToString();
         getInstance().sendMessage(sendReMatchData.ToJson());
@@ -857,8 +858,9 @@ public class GPGSManager : RealTimeMultiplayerListener {
             _sendReadyComplete();
         }
         else if (tempGPGSDataType == GPGS_DATA_TYPE.CHECK_READY_COMPLETE) {
-            // CHECK_READY_COMPLETE is accepted in any state, unlike the other COMPLETE messages.
-            _playGame();
+            if (_requestState == REQUEST_STATE.READY_OK) {
+                _playGame();
+            }
         }
         else if (tempGPGSDataType == GPGS_DATA_TYPE.PLAY_DATA) {
             int tempContinueValue;
@@ -884,18 +886,20 @@ public class GPGSManager : RealTimeMultiplayerListener {
             Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().PlayerEnemy.GetComponent<PlayerEnemyMove>().updateStairsCount(tempContinueType, tempCount);
         }
         else if (tempGPGSDataType == GPGS_DATA_TYPE.REQUEST_REMATCH) {
-            // Only a flag is set here. The rematch is acknowledged through
-            // REQUEST_REMATCH_COMPLETE elsewhere.
+            // A flag is set here and the request is acknowledged with REQUEST_REMATCH_COMPLETE.
             _isRequestRematch = true;
 
             if (_actionDescriptionText != null) {
                 _actionDescriptionText(Singleton<LanguageMgr>.Instance.getResponseRematch());
             }
+
+            _sendRequestRematchComplete();
         }
         else if (tempGPGSDataType == GPGS_DATA_TYPE.REQUEST_REMATCH_COMPLETE) {
             // The acknowledgement only counts while this side is waiting on its own rematch
-            // request. It disables the match button so the request cannot be sent twice.
-            if (_requestState == REQUEST_STATE.REQUEST_REMATCH) {
+            // request and the opponent has not asked too (then the match button accepts). It
+            // disables the match button so the request cannot be sent twice.
+            if (_requestState == REQUEST_STATE.REQUEST_REMATCH && !_isRequestRematch) {
                 if (_actionDescriptionText != null) {
                     _actionDescriptionText(Singleton<LanguageMgr>.Instance.getRequestRematch());
                 }
