@@ -405,8 +405,8 @@ public class CharacterShopManager : MonoBehaviour
         GameObject.Find("buy_pet1").GetComponent<UISprite>().enabled = false;
         GameObject.Find("buy_pet2").GetComponent<UISprite>().enabled = false;
 
-        // CHAR_NON is the "coming soon" slot. It has no CharacterPath entry, so only fixed sprites
-        // are used and nothing can be selected.
+        // CHAR_NON is the "coming soon" slot. Its CharacterPath entry is a blank "shadow", so only
+        // fixed sprites are used and nothing can be selected.
         if (charID == GameData.CHAR_ID.CHAR_NON)
         {
             Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Player.GetComponent<PlayerMove>().anim.Play("comingsoon_non");
