@@ -1911,7 +1911,7 @@ public class GameMgr : MonoBehaviour
 			// The next block is read at StaircaseCount + 1 before the count is incremented, so the
 			// step target is always one stair ahead; the NextBlock check above keeps at least 20
 			// blocks generated past the current stair so this index stays in range.
-			Vector3 temp1 = Stage.GetComponent<StageMgr>().listStageBlock[Singleton<GameData>.Instance.StaircaseCount + 1].objBlock.transform.position
+			Vector3 nextPos = Stage.GetComponent<StageMgr>().listStageBlock[Singleton<GameData>.Instance.StaircaseCount + 1].objBlock.transform.position
 						  - new Vector3(0,StaircaseSize.y / 2,0);
 
 			_checkIncreaseSpeed();
@@ -1928,7 +1928,7 @@ public class GameMgr : MonoBehaviour
 			// end as a time-over.
 			Singleton<GameData>.Instance.timeModeCount--;
 
-			Player.GetComponent<PlayerMove>().CharacterUp( temp1, turn );
+			Player.GetComponent<PlayerMove>().CharacterUp( nextPos, turn );
 
 			// 펫 캐릭터 재생
 			if( _petStairsCount < Singleton<GameData>.Instance.StaircaseCount - 2 )
@@ -1944,7 +1944,7 @@ public class GameMgr : MonoBehaviour
 			                              	Player.GetComponent<PlayerMove>().walking ) );
 
 			// 배경 움직이기
-			TestBG.GetComponent<ScrollingMap>().MapScrollingUpdate( temp1 );
+			TestBG.GetComponent<ScrollingMap>().MapScrollingUpdate( nextPos );
 			_getCoin();
 			_scoreEffect();
 		}
@@ -1982,7 +1982,7 @@ public class GameMgr : MonoBehaviour
 			// 계단 개수 카운트
 			// 다음 계단 가져오기
 			bool turn = Stage.GetComponent<StageMgr>().listStageBlock[Singleton<GameData>.Instance.StaircaseCount].turn;
-			Vector3 temp1 = Stage.GetComponent<StageMgr>().listStageBlock[Singleton<GameData>.Instance.StaircaseCount + 1].objBlock.transform.position
+			Vector3 nextPos = Stage.GetComponent<StageMgr>().listStageBlock[Singleton<GameData>.Instance.StaircaseCount + 1].objBlock.transform.position
 						  - new Vector3(0,StaircaseSize.y / 2,0);
 
 			_checkIncreaseSpeed();
@@ -1996,7 +1996,7 @@ public class GameMgr : MonoBehaviour
 			Singleton<GameData>.Instance.StaircaseCount++;
 			Singleton<GameData>.Instance.timeModeCount--;
 
-			Player.GetComponent<PlayerMove>().CharacterTurn( temp1, turn );
+			Player.GetComponent<PlayerMove>().CharacterTurn( nextPos, turn );
 
 			// 펫 캐릭터 재생
 			if( _petStairsCount < Singleton<GameData>.Instance.StaircaseCount - 2 )
@@ -2012,7 +2012,7 @@ public class GameMgr : MonoBehaviour
 			                              	Player.GetComponent<PlayerMove>().walking ) );
 
 			// 배경 이동
-			TestBG.GetComponent<ScrollingMap>().MapScrollingUpdate( temp1 );
+			TestBG.GetComponent<ScrollingMap>().MapScrollingUpdate( nextPos );
 			_getCoin();
 			_scoreEffect();
 		}
