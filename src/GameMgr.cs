@@ -427,16 +427,16 @@ public class GameMgr : MonoBehaviour
 
 	public void updatePlayerName( string name )
 	{
-		GameObject player	= Instantiate( PlayerNamePrefab ) as GameObject;
-		player.transform.parent	= this.Player.transform;
-		player.GetComponent<UILabel>().text	= name;
+		GameObject nameLabel	= Instantiate( PlayerNamePrefab ) as GameObject;
+		nameLabel.transform.parent	= this.Player.transform;
+		nameLabel.GetComponent<UILabel>().text	= name;
 	}
 
 	public void updateEnemyName( string name )
 	{
-		GameObject player	= Instantiate( PlayerNamePrefab ) as GameObject;
-		player.transform.parent	= PlayerEnemy.transform;
-		player.GetComponent<UILabel>().text	= name;
+		GameObject nameLabel	= Instantiate( PlayerNamePrefab ) as GameObject;
+		nameLabel.transform.parent	= PlayerEnemy.transform;
+		nameLabel.GetComponent<UILabel>().text	= name;
 	}
 
 	public void initHardMode()
