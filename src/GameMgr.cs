@@ -454,21 +454,21 @@ public class GameMgr : MonoBehaviour
 		// The hard gauge spans several bars of 1.0 each. For example 2.4 fills bars 0 and 1 and
 		// sets bar 2 to 0.4. GuageBarList must hold at least ceil(value) entries.
 		float guageCount	= Singleton<GameData>.Instance.abillityList[medalLv - 1];
-		int barList		= 0;
+		int barIndex		= 0;
 		while( true )
 		{
 			if( guageCount <= 1f )
 			{
-				GuageBarList[barList].setActive( true );
-				GuageBarList[barList].guageBar.fillAmount	= guageCount;
+				GuageBarList[barIndex].setActive( true );
+				GuageBarList[barIndex].guageBar.fillAmount	= guageCount;
 				break;
 			}
 			else
 			{
-				GuageBarList[barList].setActive( true );
-				GuageBarList[barList].guageBar.fillAmount	= 1f;
+				GuageBarList[barIndex].setActive( true );
+				GuageBarList[barIndex].guageBar.fillAmount	= 1f;
 				guageCount--;
-				barList++;
+				barIndex++;
 			}
 		}
 
@@ -624,7 +624,7 @@ public class GameMgr : MonoBehaviour
 	/// </summary>
 	private int _getNowHardGuageIndex()
 	{
-		int barList = 0;
+		int barIndex = 0;
 		float guageCount = _nowGauge;
 		while( true )
 		{
@@ -635,10 +635,10 @@ public class GameMgr : MonoBehaviour
 			else
 			{
 				guageCount--;
-				barList++;
+				barIndex++;
 			}
 		}
-		return barList;
+		return barIndex;
 	}
 
 	private void _updateHardModeGuage()
