@@ -17,13 +17,13 @@ public class TimeFinishManager : MonoBehaviour {
 		anim.Play ("time_finish");
 	}
 
-	void AniEventTrigger (tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2, int arg3)
+	void AniEventTrigger (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNum)
 	{		
 		// Events 1 and 2 play the same finish sound, so it is heard twice per clip.
-		if(arg2.frames[arg3].eventInt == 1){			
+		if(clip.frames[frameNum].eventInt == 1){			
 			if (Singleton<GameData>.Instance.Sound)
 				audio.PlayOneShot(soundFinish);
-		}else if(arg2.frames[arg3].eventInt == 2){
+		}else if(clip.frames[frameNum].eventInt == 2){
 			if (Singleton<GameData>.Instance.Sound)
 				audio.PlayOneShot(soundFinish);
 		}
