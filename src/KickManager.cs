@@ -11,7 +11,7 @@ public class KickManager : MonoBehaviour
 
 	void Awake () 
 	{
-		anim = GetComponent<tk2dSpriteAnimator> () as tk2dSpriteAnimator;	
+		anim = GetComponent<tk2dSpriteAnimator> ();	
 	}
 
 	public void playAnimation(){

@@ -9,7 +9,7 @@ public class TimeFinishManager : MonoBehaviour {
 	public AudioClip soundFinish;
 
 	void Start(){
-		anim = GetComponent<tk2dSpriteAnimator> () as tk2dSpriteAnimator;	
+		anim = GetComponent<tk2dSpriteAnimator> ();	
 		anim.AnimationEventTriggered = AniEventTrigger;	
 	}
 
