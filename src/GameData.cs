@@ -1640,11 +1640,11 @@ public class GameData : Singleton<GameData>
 	 **/
 	public int getNowDay(){
 		// Uses local time, so the value changes at local midnight rather than UTC midnight.
-		DateTime val1 = DateTime.Today;
+		DateTime today = DateTime.Today;
 		// The day of year is padded to three digits, so the number grows with each day across year
 		// ends. Example: 5 September 2016 is day 249, giving 2016249, and 1 January 2017 gives
 		// 2017001, which is larger. Callers compare these values with < and !=.
-		string day = val1.Year.ToString() + val1.DayOfYear.ToString("000");
+		string day = today.Year.ToString() + today.DayOfYear.ToString("000");
 		return Convert.ToInt32(day);
 	}
 
@@ -1652,8 +1652,8 @@ public class GameData : Singleton<GameData>
 		long milliSecond = (long)(DateTime.Now - Jan1st1970).TotalMilliseconds;
 		Debug.Log("NOW MILLISECONDS TIME = " + milliSecond);
 		// This only logs the values; the method always returns an empty string.
-		DateTime val2 =  new DateTime(Jan1st1970.Ticks + milliSecond * 10000, DateTimeKind.Utc);
-		Debug.Log("NOW DATE = " + val2.ToString());
+		DateTime nowDate =  new DateTime(Jan1st1970.Ticks + milliSecond * 10000, DateTimeKind.Utc);
+		Debug.Log("NOW DATE = " + nowDate.ToString());
 		return string.Empty;
 	}
 
