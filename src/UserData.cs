@@ -351,9 +351,9 @@ public class UserData : Singleton<UserData> {
 		// out. If no character is owned, Random.Range(0, 0) returns 0 and haveList[0] throws
 		// ArgumentOutOfRangeException.
 		List<GameData.CHAR_ID> haveList = new List<GameData.CHAR_ID>();
-		foreach(KeyValuePair<GameData.CHAR_ID, bool> list in Singleton<UserData>.Instance.charDictionary) {
-			if(list.Value && list.Key != GameData.CHAR_ID.CHAR_NON && list.Key != GameData.CHAR_ID.CHAR_MAX) {
-				haveList.Add(list.Key);
+		foreach(KeyValuePair<GameData.CHAR_ID, bool> entry in Singleton<UserData>.Instance.charDictionary) {
+			if(entry.Value && entry.Key != GameData.CHAR_ID.CHAR_NON && entry.Key != GameData.CHAR_ID.CHAR_MAX) {
+				haveList.Add(entry.Key);
 			}
 		}
 		
@@ -364,8 +364,8 @@ public class UserData : Singleton<UserData> {
 	// 持っているキャラクター数
 	public int getHaveCharacterAmount() {
 		int count = 0;
-		foreach(KeyValuePair<GameData.CHAR_ID, bool> list in Singleton<UserData>.Instance.charDictionary) {
-			if(list.Value && list.Key != GameData.CHAR_ID.CHAR_NON && list.Key != GameData.CHAR_ID.CHAR_MAX) {
+		foreach(KeyValuePair<GameData.CHAR_ID, bool> entry in Singleton<UserData>.Instance.charDictionary) {
+			if(entry.Value && entry.Key != GameData.CHAR_ID.CHAR_NON && entry.Key != GameData.CHAR_ID.CHAR_MAX) {
 				count++;
 			}
 		}
