@@ -16,13 +16,13 @@ public class StageBlock
     {
         for (int i = 0; i < blockType.Length; i++)
         {
-            int[] start;
+            int[] counts;
 
-            start = (int[])blockType[i];
+            counts = (int[])blockType[i];
 
-            for (int j = 0; j < start.GetLength(0); j++)
+            for (int j = 0; j < counts.GetLength(0); j++)
             {
-                listBlock.Add(start[j]);
+                listBlock.Add(counts[j]);
             }
         }
     }
@@ -35,13 +35,13 @@ public class StageBlock
         {
             int random = Random.Range(0, length);
 
-            int[] start;
+            int[] counts;
 
-            start = (int[])blockType[random];
+            counts = (int[])blockType[random];
 
-            for (int j = 0; j < start.Length; j++)
+            for (int j = 0; j < counts.Length; j++)
             {
-                listBlock.Add(start[j]);
+                listBlock.Add(counts[j]);
             }
         }
     }
