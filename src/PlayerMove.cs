@@ -303,11 +303,11 @@ public class PlayerMove : MonoBehaviour
 		SpeedEffect.transform.renderer.enabled = false;
 	}
 	
-	void AniEventTrigger (tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2, int arg3)
+	void AniEventTrigger (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNum)
 	{			
 		// Event 1 is the step sound; in normal and live modes it also drops the best-score object,
 		// only when sound is on.
-		if(arg2.frames[arg3].eventInt == 1){	
+		if(clip.frames[frameNum].eventInt == 1){	
 			if (Singleton<GameData>.Instance.Sound){
 				audio.Play();
 				if(Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.NORMAL || Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.REALTIME)
@@ -316,7 +316,7 @@ public class PlayerMove : MonoBehaviour
 		}
 		// Event 2 starts the fall unless a miss is in progress; a wave without a prior wrong-tap
 		// plays the wave sound and raises the wave.
-		if(arg2.frames[arg3].eventInt == 2){
+		if(clip.frames[frameNum].eventInt == 2){
 			if(!Singleton<GameData>.Instance.isMiss){
 				bDrop = true;
 

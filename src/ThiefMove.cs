@@ -29,15 +29,15 @@ public class ThiefMove : MonoBehaviour
 		_isLeftWarking = false;
 	}
 
-	void AniEventTrigger (tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2, int arg3)
+	void AniEventTrigger (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNum)
 	{		
 		// Event 1 plays the step sound; event 2 turns on the fall movement and drop sound.
-		if(arg2.frames[arg3].eventInt == 1){			
+		if(clip.frames[frameNum].eventInt == 1){			
 			if (Singleton<GameData>.Instance.Sound)
 				audio.Play();
 		}
 		
-		if(arg2.frames[arg3].eventInt == 2){
+		if(clip.frames[frameNum].eventInt == 2){
 			bDrop = true;			
 			if (Singleton<GameData>.Instance.Sound)
 				audio.PlayOneShot(DropSound);

@@ -21,15 +21,15 @@ public class VoltCharacterMove : MonoBehaviour
 		_playerTransform = transform;
 	}
 
-	void AniEventTrigger (tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2, int arg3)
+	void AniEventTrigger (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNum)
 	{		
-		if(arg2.frames[arg3].eventInt == 1){			
+		if(clip.frames[frameNum].eventInt == 1){			
 			if (Singleton<GameData>.Instance.Sound)
 				audio.Play();
 		}
 		
 		// Event 2 starts the fall; dropAction only moves after this flag is set.
-		if(arg2.frames[arg3].eventInt == 2){
+		if(clip.frames[frameNum].eventInt == 2){
 			bDrop = true;			
 			if (Singleton<GameData>.Instance.Sound)
 				audio.PlayOneShot(DropSound);
