@@ -10,7 +10,7 @@ public class PetMove : MonoBehaviour {
 	int _aniIndex;
 
 	void Start() {
-		anim = GetComponent<tk2dSpriteAnimator> () as tk2dSpriteAnimator;			
+		anim = GetComponent<tk2dSpriteAnimator> ();			
 		_petTransform = transform;
 		_aniIndex = 1;
 

@@ -188,7 +188,7 @@ public class PlayerMove : MonoBehaviour
 		walking 		= false;
 		
 		// set up variables
-		anim = GetComponent<tk2dSpriteAnimator> () as tk2dSpriteAnimator;		
+		anim = GetComponent<tk2dSpriteAnimator> ();		
 		
 		_playerTransform = transform;
 		Singleton<GameData>.Instance.isMiss = false;
@@ -204,7 +204,7 @@ public class PlayerMove : MonoBehaviour
 		SpeedEffect.transform.localPosition = new Vector3(0f, -0.1f, 0f);
 		SpeedEffect.transform.renderer.enabled= false;	
 			
-		animEffectSpeed = SpeedEffect.GetComponent<tk2dSpriteAnimator> () as tk2dSpriteAnimator;							
+		animEffectSpeed = SpeedEffect.GetComponent<tk2dSpriteAnimator> ();							
 		animEffectSpeed.AnimationCompleted = AnimationCompleted;
 
 /////////////////////////애니메이션 이벤트 설정////////////////////////////////////////

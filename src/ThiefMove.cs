@@ -18,7 +18,7 @@ public class ThiefMove : MonoBehaviour
 	
 	void Start() 
 	{
-		anim = GetComponent<tk2dSpriteAnimator> () as tk2dSpriteAnimator;
+		anim = GetComponent<tk2dSpriteAnimator> ();
 		
 		anim.AnimationEventTriggered = AniEventTrigger;	
 		

@@ -16,7 +16,7 @@ public class VoltCharacterMove : MonoBehaviour
 	
 	void Start() 
 	{
-		anim = GetComponent<tk2dSpriteAnimator> () as tk2dSpriteAnimator;	
+		anim = GetComponent<tk2dSpriteAnimator> ();	
 		anim.AnimationEventTriggered = AniEventTrigger;	
 		_playerTransform = transform;
 	}
