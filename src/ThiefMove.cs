@@ -7,7 +7,7 @@ using System.Collections;
 public class ThiefMove : MonoBehaviour
 {	
 	public tk2dSpriteAnimator anim;
-	Transform _playerTransform;
+	Transform _thiefTransform;
 	bool bDrop;
 
 	public AudioClip DropSound;
@@ -25,7 +25,7 @@ public class ThiefMove : MonoBehaviour
 		anim.Play ("thief_idle");
 		
 		// set up variables
-		_playerTransform = transform;
+		_thiefTransform = transform;
 		_isLeftWarking = false;
 	}
 
@@ -49,7 +49,7 @@ public class ThiefMove : MonoBehaviour
 		if (bDrop)
 		{
 			// Falls 30 units per second, only after the drop event has fired.
-			_playerTransform.Translate(new Vector3(0f, -30f * Time.deltaTime, 0f));		
+			_thiefTransform.Translate(new Vector3(0f, -30f * Time.deltaTime, 0f));		
 		}
 	}
 	
@@ -89,7 +89,7 @@ public class ThiefMove : MonoBehaviour
 			return;
 		
 		if (isTurn){		
-			_playerTransform.localScale = new Vector3(_playerTransform.localScale.x * -1, 1, 1);
+			_thiefTransform.localScale = new Vector3(_thiefTransform.localScale.x * -1, 1, 1);
 			thiefMove();
 		}
 	}
@@ -104,7 +104,7 @@ public class ThiefMove : MonoBehaviour
 	}
 	
 	public void updateThiefPosition(Vector3 updatePosition){
-		_playerTransform.position = updatePosition;
+		_thiefTransform.position = updatePosition;
 	}
 
 	public void thiefMove(){

@@ -7,7 +7,7 @@ using System.Collections;
 public class VoltCharacterMove : MonoBehaviour
 {	
 	public tk2dSpriteAnimator anim;
-	Transform _playerTransform;
+	Transform _characterTransform;
 	bool bDrop;
 
 	public AudioClip VoltCharacterSound;
@@ -18,7 +18,7 @@ public class VoltCharacterMove : MonoBehaviour
 	{
 		anim = GetComponent<tk2dSpriteAnimator> ();	
 		anim.AnimationEventTriggered = AniEventTrigger;	
-		_playerTransform = transform;
+		_characterTransform = transform;
 	}
 
 	void AniEventTrigger (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNum)
@@ -41,7 +41,7 @@ public class VoltCharacterMove : MonoBehaviour
 		if (bDrop)
 		{
 			// Moves down 30 units per second while falling.
-			_playerTransform.Translate(new Vector3(0f, -30f * Time.deltaTime, 0f));		
+			_characterTransform.Translate(new Vector3(0f, -30f * Time.deltaTime, 0f));		
 		}
 	}
 	
