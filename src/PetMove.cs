@@ -38,16 +38,16 @@ public class PetMove : MonoBehaviour {
 			else
 				maxAniCount = 7;
 			
-			string aniRightName = "Pet_chameleon_left";
+			string aniLeftName = "Pet_chameleon_left";
 			// Example: at level 2 successive calls play left1, left2, left3, then left1 again.
-			aniRightName += _aniIndex;
+			aniLeftName += _aniIndex;
 
 			if(_aniIndex < maxAniCount)
 				_aniIndex++;
 			else
 				_aniIndex = 1;
 
-			anim.Play(aniRightName);
+			anim.Play(aniLeftName);
 		}
 		else{
 			if (isWalking) {
