@@ -567,7 +567,7 @@ public class PlayerEnemyMove : MonoBehaviour
     {
 		if(isTurn)
 		{
-            bool tranformChar = false;
+            bool isEffect = false;
 
 			if(vPos.HasValue)
 			{
@@ -577,9 +577,9 @@ public class PlayerEnemyMove : MonoBehaviour
 			
 			if(_isActiveEffect)
 			{
-				GameObject moveEffect = _turnEffectList[_turnEffectIndex];
-				moveEffect.SetActive(true);
-				moveEffect.GetComponent<tk2dSpriteAnimator>().Stop();
+				GameObject turnEffect = _turnEffectList[_turnEffectIndex];
+				turnEffect.SetActive(true);
+				turnEffect.GetComponent<tk2dSpriteAnimator>().Stop();
 				// Cycles 0, 1, 2, 0 over the three pooled effects.
 				if(_turnEffectIndex < 2)
 				{
@@ -596,7 +596,7 @@ public class PlayerEnemyMove : MonoBehaviour
                 {
                     if(fGuage >= 0.85)
                     {
-                        tranformChar = true;
+                        isEffect = true;
                     }
                     else
                     {
@@ -607,7 +607,7 @@ public class PlayerEnemyMove : MonoBehaviour
                 {
                     if(Singleton<GameData>.Instance.characterEffectDelay <= 0.17f)
                     {
-                        tranformChar = true;
+                        isEffect = true;
                     }
                     else
                     {
@@ -617,25 +617,25 @@ public class PlayerEnemyMove : MonoBehaviour
                     Singleton<GameData>.Instance.characterEffectDelay = 0;
                 }
                 
-                if (tranformChar)
+                if (isEffect)
                 {
-                    runCharacterTurnEffect(moveEffect);
+                    runCharacterTurnEffect(turnEffect);
                 }
                 else
                 {
-                    moveEffect.GetComponent<tk2dSpriteAnimator>().Play("effect_turn");
+                    turnEffect.GetComponent<tk2dSpriteAnimator>().Play("effect_turn");
                 }
 
 				// The offset's x follows the facing sign from lossyScale, so the effect stays on
 				// the side the character faces.
-				moveEffect.transform.position = _playerTransform.position + new Vector3(1.1f * _playerTransform.lossyScale.x, 0.9f,0f);
-				moveEffect.transform.localScale = _playerTransform.localScale;
+				turnEffect.transform.position = _playerTransform.position + new Vector3(1.1f * _playerTransform.lossyScale.x, 0.9f,0f);
+				turnEffect.transform.localScale = _playerTransform.localScale;
 				// The turn effect is mirrored against the character's new facing.
-				moveEffect.transform.localScale = new Vector3(moveEffect.transform.localScale.x * -1, 1f, 1f);
+				turnEffect.transform.localScale = new Vector3(turnEffect.transform.localScale.x * -1, 1f, 1f);
 
 			}
 			
-            CharacterMove(tranformChar);
+            CharacterMove(isEffect);
 		}
 		else
 		{
@@ -656,7 +656,7 @@ public class PlayerEnemyMove : MonoBehaviour
     {
 		if(!isTurn)
 		{
-            bool tranformChar = false;
+            bool isEffect = false;
 
 			if(vPos.HasValue)
 			{
@@ -680,7 +680,7 @@ public class PlayerEnemyMove : MonoBehaviour
                 {
                     if(fGuage >= 0.85)
                     {
-                        tranformChar = true;
+                        isEffect = true;
                     }
                     else
                     {
@@ -691,7 +691,7 @@ public class PlayerEnemyMove : MonoBehaviour
                 {
                     if(Singleton<GameData>.Instance.characterEffectDelay <= 0.17f)
                     {
-                        tranformChar = true;
+                        isEffect = true;
                     }
                     else
                     {
@@ -701,7 +701,7 @@ public class PlayerEnemyMove : MonoBehaviour
                     Singleton<GameData>.Instance.characterEffectDelay = 0;
                 }
                 
-                if (tranformChar)
+                if (isEffect)
                 {
                     runCharacterUpEffect(moveEffect);
                 }
@@ -715,7 +715,7 @@ public class PlayerEnemyMove : MonoBehaviour
 				moveEffect.transform.localScale = _playerTransform.localScale;
                 
 			}
-            CharacterMove(tranformChar);
+            CharacterMove(isEffect);
 
             
 		}
@@ -736,13 +736,13 @@ public class PlayerEnemyMove : MonoBehaviour
     {
         if (Singleton<GameData>.Instance.StaircaseCount == Singleton<UserData>.Instance.BestScore)
 	    {
-            bool isLeftDoor = false;
+            bool isLeft = false;
 
             // Negative x scale means facing left.
             if (_playerTransform.localScale.x < 0f)
-                isLeftDoor = true;
+                isLeft = true;
 
-			Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().kickBestObject(true, isLeftDoor);
+			Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().kickBestObject(true, isLeft);
 	    }
     }
     
