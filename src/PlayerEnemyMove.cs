@@ -309,7 +309,7 @@ public class PlayerEnemyMove : MonoBehaviour
                 _updateTime = GPGSManager.getInstance().messageUpdateTime / (_updateStairsCount - _stairsCount);
             else
             {
-                // Once caught up, any non-NONE continue type from the last message means the
+                // Once caught up, any non-CONTINUE type from the last message means the
                 // opponent has ended.
                 if (_continueType != GPGSManager.CONTINUE_TYPE.CONTINUE)
                 {
