@@ -334,10 +334,10 @@ public class StageMgr : MonoBehaviour {
                 _bestObject = null;
             }
 
-            GameObject clone_1 = Instantiate(prefabBest, new Vector3(0, -0.3f, 0), Quaternion.identity) as GameObject;
-            clone_1.GetComponent<tk2dSprite>().SetSprite("ui_best_Basic");
-            clone_1.transform.parent = transform;
-            _bestObject = clone_1;
+            GameObject bestObject = Instantiate(prefabBest, new Vector3(0, -0.3f, 0), Quaternion.identity) as GameObject;
+            bestObject.GetComponent<tk2dSprite>().SetSprite("ui_best_Basic");
+            bestObject.transform.parent = transform;
+            _bestObject = bestObject;
             _bestObject.SetActive(false);
         }
         else
@@ -369,9 +369,9 @@ public class StageMgr : MonoBehaviour {
             _kickEffectObject = null;
         }
 
-        GameObject clone_1 = Instantiate(prefabKick, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-        clone_1.transform.parent = transform;
-        _kickEffectObject = clone_1;
+        GameObject kickEffectObject = Instantiate(prefabKick, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        kickEffectObject.transform.parent = transform;
+        _kickEffectObject = kickEffectObject;
         _kickEffectObject.SetActive(false);
     }
 
@@ -388,7 +388,7 @@ public class StageMgr : MonoBehaviour {
             _dropEnemyObject = null;
         }
 
-        GameObject clone_1 = Instantiate(prefabBest, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        GameObject dropEnemyObject = Instantiate(prefabBest, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
         string bestCharIconName = string.Empty;
 
         // When the opponent's character is owned, the icon name is taken from that character.
@@ -401,9 +401,9 @@ public class StageMgr : MonoBehaviour {
             bestCharIconName = "cookie_best"; // 상대캐릭터를 보유하지 않은 경우에는 그냥 기본쿠키 이미지로
         }
 
-        clone_1.GetComponent<tk2dSprite>().SetSprite(bestCharIconName);
-        clone_1.transform.parent = transform;
-        _dropEnemyObject = clone_1;
+        dropEnemyObject.GetComponent<tk2dSprite>().SetSprite(bestCharIconName);
+        dropEnemyObject.transform.parent = transform;
+        _dropEnemyObject = dropEnemyObject;
         _dropEnemyObject.SetActive(false);
     }
 
@@ -420,7 +420,7 @@ public class StageMgr : MonoBehaviour {
             return;
         }
 
-        GameObject clone_1 = Instantiate(prefabBest, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        GameObject dropObject = Instantiate(prefabBest, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 
         if(_dropObject != null) 
         {
@@ -440,9 +440,9 @@ public class StageMgr : MonoBehaviour {
             _bestName = Singleton<GameData>.Instance.CharacterPath[Singleton<GameData>.Instance.SelectCharacter].skinList[skinIndex].aniName.bestName;
         }
 
-        clone_1.GetComponent<tk2dSprite>().SetSprite(_bestName);
-        clone_1.transform.parent = transform;
-        _dropObject = clone_1;
+        dropObject.GetComponent<tk2dSprite>().SetSprite(_bestName);
+        dropObject.transform.parent = transform;
+        _dropObject = dropObject;
         _dropObject.SetActive(false);
     }
 
@@ -459,9 +459,9 @@ public class StageMgr : MonoBehaviour {
             _dustEffectObject = null;
         }
 
-        GameObject clone_1 = Instantiate(prefabDust, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-        clone_1.transform.parent = transform;
-        _dustEffectObject = clone_1;
+        GameObject dustEffectObject = Instantiate(prefabDust, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        dustEffectObject.transform.parent = transform;
+        _dustEffectObject = dustEffectObject;
         _dustEffectObject.SetActive(false);
     }
 
