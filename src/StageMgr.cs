@@ -277,8 +277,7 @@ public class StageMgr : MonoBehaviour {
             Singleton<GameData>.Instance.voltRandomMinStairs = 2;
             Singleton<GameData>.Instance.voltRandomMaxStairs = 4;
 
-            GameObject clone = Instantiate(prefabVoltCharacter, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            _voltCharacter = clone;
+            _voltCharacter = Instantiate(prefabVoltCharacter, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 
             _setVoltStairs();
         }
@@ -688,8 +687,7 @@ public class StageMgr : MonoBehaviour {
      */
     void _setVoltStairs()
     {
-        int random = UnityEngine.Random.Range(Singleton<GameData>.Instance.voltRandomMinStairs, Singleton<GameData>.Instance.voltRandomMaxStairs + 1);
-        Singleton<GameData>.Instance.voltNextStairs = random;
+        Singleton<GameData>.Instance.voltNextStairs = UnityEngine.Random.Range(Singleton<GameData>.Instance.voltRandomMinStairs, Singleton<GameData>.Instance.voltRandomMaxStairs + 1);
     }
 
     /*
@@ -1166,8 +1164,7 @@ public class StageMgr : MonoBehaviour {
 
         // Random.Range with int bounds excludes the upper bound, so each missing type has an equal
         // chance.
-        GameData.BONUS_TYPE find_type = can_type[UnityEngine.Random.Range(0, can_type.Count)];
-        return find_type;
+        return can_type[UnityEngine.Random.Range(0, can_type.Count)];
     }
 
     /// <summary>
