@@ -1234,13 +1234,13 @@ public class StageMgr : MonoBehaviour {
             }
 
             needPerValue = 90;
-            int needPerValue3 = 3;
-            int needPerValue4 = 7;
+            int needPerValueCoin10 = 3;
+            int needPerValueCoin5 = 7;
 
             if(_stairsCount > 100) 
             {
-                needPerValue4 = 0;
-                needPerValue3 = 0;
+                needPerValueCoin5 = 0;
+                needPerValueCoin10 = 0;
             }
 
             if(_stairsCount > 100) 
@@ -1254,7 +1254,7 @@ public class StageMgr : MonoBehaviour {
 
             if (per < needPerValue)
             {
-                if (per < needPerValue3)
+                if (per < needPerValueCoin10)
                 {
                     // 코인 10개
                     GameObject clone = Instantiate(prefabBigCoin2, block.transform.localPosition + new Vector3(0, -0.7f, -1), Quaternion.identity) as GameObject;
@@ -1263,7 +1263,7 @@ public class StageMgr : MonoBehaviour {
                     clone.transform.parent = transform;
                     _coinList.Add(new CoinInfo(_stairsCount, 10, clone));
                 }
-                else if (per < needPerValue4)
+                else if (per < needPerValueCoin5)
                 {
                     // 코인 5개
                     GameObject clone = Instantiate(prefabBigCoin, block.transform.localPosition + new Vector3(0, -0.7f, -1), Quaternion.identity) as GameObject;
@@ -1298,15 +1298,15 @@ public class StageMgr : MonoBehaviour {
             // The thresholds are per mille. The 5-coin chance is 12 below stair 200, 10 from 200
             // to 499 and 15 from 500 on. The single-coin chance uses the remaining band up to 150,
             // or up to 100 from stair 200.
-            int needPerValue5 = 15;
+            int needPerValueCoin5 = 15;
 
 			if(_stairsCount < 200)
 			{
-                needPerValue5 = 12;
+                needPerValueCoin5 = 12;
             }
 			else if(_stairsCount < 500)
 			{
-				needPerValue5 = 10;
+				needPerValueCoin5 = 10;
 			}
 
             int per = _randomRange;
@@ -1316,7 +1316,7 @@ public class StageMgr : MonoBehaviour {
 			{}
             else if(_createPvpTicket(block))
             {}
-            else if (per < needPerValue5)
+            else if (per < needPerValueCoin5)
             {
                 // 코인 5개
                 GameObject clone = Instantiate(prefabBigCoin, block.transform.localPosition + new Vector3(0, -0.7f, -1), Quaternion.identity) as GameObject;
