@@ -48,24 +48,24 @@ public class RealTimeGamePopup : MonoBehaviour
         }
     }
 
-    void AniEventTrigger(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2, int arg3)
+    void AniEventTrigger(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNum)
     {
         if (Singleton<GameData>.Instance.Sound)
         {
             // Countdown events 1 to 4 all play the same sound.
-            if (arg2.frames[arg3].eventInt == 1)
+            if (clip.frames[frameNum].eventInt == 1)
             {
                 Singleton<GameData>.Instance.UIMgr.GetComponent<UISpriteMgr>().CountdownSound.audio.Play();
             }
-            else if (arg2.frames[arg3].eventInt == 2)
+            else if (clip.frames[frameNum].eventInt == 2)
             {
                 Singleton<GameData>.Instance.UIMgr.GetComponent<UISpriteMgr>().CountdownSound.audio.Play();
             }
-            else if (arg2.frames[arg3].eventInt == 3)
+            else if (clip.frames[frameNum].eventInt == 3)
             {
                 Singleton<GameData>.Instance.UIMgr.GetComponent<UISpriteMgr>().CountdownSound.audio.Play();
             }
-            else if (arg2.frames[arg3].eventInt == 4)
+            else if (clip.frames[frameNum].eventInt == 4)
             {
                 Singleton<GameData>.Instance.UIMgr.GetComponent<UISpriteMgr>().CountdownSound.audio.Play();
             }
