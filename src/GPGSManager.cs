@@ -520,8 +520,8 @@ public class GPGSManager : RealTimeMultiplayerListener {
     }
 
     /** 방 연결 중 - 미사용 */
-    public void OnRoomSetupProgress(float time) {
-        Debug.Log("GPGS ON ROOM SETUP PROGRESS = " + time);
+    public void OnRoomSetupProgress(float percent) {
+        Debug.Log("GPGS ON ROOM SETUP PROGRESS = " + percent);
     }
 
     /** 방 연결 성공 여부 */
@@ -761,7 +761,7 @@ public class GPGSManager : RealTimeMultiplayerListener {
     }
 
     /** 데이터 수신 **/
-    public void OnRealTimeMessageReceived(bool isReceived, string userId, byte[] receiveData) {
+    public void OnRealTimeMessageReceived(bool isReliable, string userId, byte[] receiveData) {
         // Every incoming message is a JSON object with a numeric "type" sent as a string. Messages
         // that fail to parse, or whose type is not defined in GPGS_DATA_TYPE, are logged and
         // dropped, so a bad packet never throws out of the callback.
