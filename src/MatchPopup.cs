@@ -56,8 +56,8 @@ public class MatchPopup : MonoBehaviour
 
 		GPGSManager.PlayerInfo info = GPGSManager.getInstance ().playerInfo;
 
-		GameData.CharacterAniInfo nowSkin = Singleton<GameData>.Instance.CharacterPath [Singleton<GameData>.Instance.SelectCharacter];
-		iconSprite.spriteName = Singleton<GameData>.Instance.CharacterPath [Singleton<GameData>.Instance.SelectCharacter].skinList [nowSkin.selectedSkinIndex].aniName.iconName;
+		GameData.CharacterAniInfo charAniInfo = Singleton<GameData>.Instance.CharacterPath [Singleton<GameData>.Instance.SelectCharacter];
+		iconSprite.spriteName = Singleton<GameData>.Instance.CharacterPath [Singleton<GameData>.Instance.SelectCharacter].skinList [charAniInfo.selectedSkinIndex].aniName.iconName;
 		iconLevelSprite.spriteName = GPGSManager.getInstance ().getPvpLevelName (info.winCount);
 
 		nameLabel.text		= info.name;
@@ -91,7 +91,7 @@ public class MatchPopup : MonoBehaviour
 			nextLevelLabel.enabled		= true;
 			dailyMissionComplete.SetActive (false);
 			dailyWin.SetActive (true);
-			int nextLevel = GPGSManager.getInstance ().getPvpLevel (info.winCount);
+			int nowLevel = GPGSManager.getInstance ().getPvpLevel (info.winCount);
 
 			string sNextLabel = dailyCount+"/"+dailyMax;
 
@@ -99,7 +99,7 @@ public class MatchPopup : MonoBehaviour
 			nextLevelGauge.fillAmount	= (float)dailyCount/(float)dailyMax;
 			nextLevelLabel.text			= sNextLabel;
 			// The icon shows the level after the one the current win count gives.
-			nextLevelIcon.spriteName	= "ui_pvp_level"+(nextLevel+1);
+			nextLevelIcon.spriteName	= "ui_pvp_level"+(nowLevel+1);
 
 			dailyCompleteButtonOff.SetActive (true);
 		}
