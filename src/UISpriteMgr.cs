@@ -1153,10 +1153,9 @@ class UISpriteMgr : MonoBehaviour
 				Singleton<GameData>.Instance.timeModeStartTime = 0;
 				Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().timeModeLabel.text = "0:00.00";
 
-                // Language type 0 is compared directly with the integer in several places. Here it
-                // turns on the time-mode tutorial sprite, and elsewhere it chooses the _ko /
-                // korean sprite names.
-                if((int)Singleton<LanguageMgr>.Instance.LanguageType == 0)
+                // Korean turns on the time-mode tutorial sprite here, and elsewhere it chooses the
+                // _ko / korean sprite names.
+                if(Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
                 {
                     ((Behaviour)tutorialTimeMode).enabled = true;
                 }
@@ -1180,7 +1179,7 @@ class UISpriteMgr : MonoBehaviour
             }
             else if(Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.THIEF)
             {
-                if((int)Singleton<LanguageMgr>.Instance.LanguageType == 0)
+                if(Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
                 {
                     ThiefModeWarning.spriteName = "ui_stop_thief_korean";
                     ThiefModeWarningOn.spriteName = "ui_stop_thief_korean_on";
@@ -1213,7 +1212,7 @@ class UISpriteMgr : MonoBehaviour
             }
             else if(Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.MEGAVOLT)
             {
-                if((int)Singleton<LanguageMgr>.Instance.LanguageType == 0)
+                if(Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
                 {
                     MegaVoltModeWarning.spriteName = "ui_mega_volt_kr";
                     MegaVoltModeWarningOn.spriteName = "ui_mega_volt_kr_on";
@@ -2189,9 +2188,9 @@ class UISpriteMgr : MonoBehaviour
 
 
 
-        // Language type 0 uses _ko name sprites at scale 350. All other languages use _en sprites
-        // at scale 500.
-        if ((int)Singleton<LanguageMgr>.Instance.LanguageType == 0)
+        // Korean uses _ko name sprites at scale 350. All other languages use _en sprites at scale
+        // 500.
+        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
         {
             unlockName.transform.localScale = new Vector3(350, 350, 1);
             unlock_name_sprite = unlock_name_sprite + "_ko";
@@ -2238,7 +2237,7 @@ class UISpriteMgr : MonoBehaviour
         }
 
         // 언어별 폰트 리스트 분리 확인
-        if ((int)Singleton<LanguageMgr>.Instance.LanguageType == 0 ||
+        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN ||
             Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_CHINESE_SCH ||
             Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_CHINESE_TCH ||
             Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_JAPANESE)
