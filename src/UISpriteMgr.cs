@@ -1140,8 +1140,8 @@ class UISpriteMgr : MonoBehaviour
 
 			GameUICoinBg.SetActive(true);
 
-            ((Behaviour)tutorialTimeMode).enabled = false;
-            ((Behaviour)Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().guiCount).enabled = true;
+            tutorialTimeMode.enabled = false;
+            Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().guiCount.enabled = true;
             
             if(Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.TIME_ATTACK)
 			{
@@ -1157,7 +1157,7 @@ class UISpriteMgr : MonoBehaviour
                 // _ko / korean sprite names.
                 if(Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
                 {
-                    ((Behaviour)tutorialTimeMode).enabled = true;
+                    tutorialTimeMode.enabled = true;
                 }
 			}
             else if(Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.HARD)
@@ -1207,7 +1207,7 @@ class UISpriteMgr : MonoBehaviour
                 _initGameUI();
                 Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().ThiefModePanel.SetActive(true);
                 Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().ThiefModeInfoPanel.SetActive(true);
-                ((Behaviour)Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().guiCount).enabled = false;
+                Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().guiCount.enabled = false;
                 Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().updateStartThiefPosition();
             }
             else if(Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.MEGAVOLT)
@@ -1334,8 +1334,8 @@ class UISpriteMgr : MonoBehaviour
 		if(Singleton<GameData>.Instance.CharacterPath[Singleton<GameData>.Instance.SelectCharacter].specialType == GameData.CHAR_SPECIAL_TYPE.BUTTON
 		|| Singleton<GameData>.Instance.CharacterPath[Singleton<GameData>.Instance.SelectCharacter].specialType == GameData.CHAR_SPECIAL_TYPE.TRANSFORM)
 		{
-            ((Behaviour)turnButton.GetComponent<ButtonAnimationManager>()).enabled = true;
-            ((Behaviour)upButton.GetComponent<ButtonAnimationManager>()).enabled = true;
+            turnButton.GetComponent<ButtonAnimationManager>().enabled = true;
+            upButton.GetComponent<ButtonAnimationManager>().enabled = true;
             turnButton.GetComponent<ButtonAnimationManager>().initButton();
             upButton.GetComponent<ButtonAnimationManager>().initButton();
 
@@ -1344,8 +1344,8 @@ class UISpriteMgr : MonoBehaviour
 		}
 		else
 		{
-            ((Behaviour)turnButton.GetComponent<ButtonAnimationManager>()).enabled = false;
-            ((Behaviour)upButton.GetComponent<ButtonAnimationManager>()).enabled = false;
+            turnButton.GetComponent<ButtonAnimationManager>().enabled = false;
+            upButton.GetComponent<ButtonAnimationManager>().enabled = false;
 
             turnButton.GetComponent<UIPlaySound>().audioClip = defaultSound;
             upButton.GetComponent<UIPlaySound>().audioClip = defaultSound;
