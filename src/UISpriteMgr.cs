@@ -2072,7 +2072,7 @@ class UISpriteMgr : MonoBehaviour
             // The first character that is unlocked but not yet marked in charDictionary gets its
             // popup. _showUnlockCharacterPopup marks it through updateCharUnlock, so it is not
             // shown twice.
-            for (GameData.CHAR_ID char_index = GameData.CHAR_ID.CHAR_CHEERLEADER; (int)char_index < 76; char_index++)
+            for (GameData.CHAR_ID char_index = GameData.CHAR_ID.CHAR_CHEERLEADER; char_index < GameData.CHAR_ID.CHAR_MAX; char_index++)
             {
                 if (char_index == GameData.CHAR_ID.CHAR_NON)
                 {
