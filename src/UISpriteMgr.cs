@@ -429,7 +429,7 @@ class UISpriteMgr : MonoBehaviour
 
         // Character IDs are scanned from 0 to 75, skipping CHAR_NON and CHAR_MAX. The total counts
         // only characters marked isActive, while the owned count includes any unlocked ID.
-        for(int i=0; i<76; i++)
+        for(int i=0; i<(int)GameData.CHAR_ID.CHAR_MAX; i++)
         {
             GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
 
@@ -461,7 +461,7 @@ class UISpriteMgr : MonoBehaviour
         Singleton<UserData>.Instance.updateIconNew(GameData.ICON_ID.ICON_PET_COLLECTION);
         collectionTitleSprite.spriteName = "ui_collection_pet_title";
 
-        for(int i=0; i<32; i++)
+        for(int i=0; i<(int)GameData.PET_ID.PET_MAX; i++)
         {
             GameData.PET_ID petID = (GameData.PET_ID)i;
 
@@ -549,7 +549,7 @@ class UISpriteMgr : MonoBehaviour
         // 페이지 인덱스 처리
         int totalCount = 0;
 
-        for(int i=0; i<76; i++)
+        for(int i=0; i<(int)GameData.CHAR_ID.CHAR_MAX; i++)
         {
             GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
             
@@ -772,7 +772,7 @@ class UISpriteMgr : MonoBehaviour
         {
             int charCount = 0;
             
-            for(int i=0; i<76; i++)
+            for(int i=0; i<(int)GameData.CHAR_ID.CHAR_MAX; i++)
             {
                 GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
 
@@ -824,7 +824,7 @@ class UISpriteMgr : MonoBehaviour
         {
             int charCount = 0;
             
-            for(int i=0; i<76; i++)
+            for(int i=0; i<(int)GameData.CHAR_ID.CHAR_MAX; i++)
             {
                 GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
 
