@@ -266,10 +266,10 @@ class UISpriteMgr : MonoBehaviour
 
     void Start () 
     {
-        const string KEY_SAVE_ONLY = "language";
-        if (ES2.Exists(KEY_SAVE_ONLY))
+        const string KEY_LANGUAGE = "language";
+        if (ES2.Exists(KEY_LANGUAGE))
         {
-            LanguageMgr.LANGUAGE_TYPE languageType = ES2.Load<LanguageMgr.LANGUAGE_TYPE>(KEY_SAVE_ONLY);
+            LanguageMgr.LANGUAGE_TYPE languageType = ES2.Load<LanguageMgr.LANGUAGE_TYPE>(KEY_LANGUAGE);
 
             mainTitle.spriteName = Singleton<LanguageMgr>.Instance.LanguageMainTitleString(languageType);
 			SeldarioBunner.GetComponent<UISprite>().spriteName = Singleton<LanguageMgr>.Instance.LanguageBunnerString(languageType);
