@@ -573,7 +573,7 @@ public class CharacterShopManager : MonoBehaviour
 
                 GameObject.Find("lock").GetComponent<UISprite>().enabled = true;
                 
-                // INIT and PVP characters cannot be bought; they unlock only by meeting their
+                // BEST and PVP characters cannot be bought; they unlock only by meeting their
                 // condition, so the button shows the lock sprite.
                 if ((charInfo.unlockType == GameData.UNLOCK_TYPE.BEST || charInfo.unlockType == GameData.UNLOCK_TYPE.PVP))
                 {
@@ -652,7 +652,7 @@ public class CharacterShopManager : MonoBehaviour
                 if (charInfo.unlockType == GameData.UNLOCK_TYPE.BEST)
                 {
                     GameObject.Find("shopDownCondition").GetComponent<UISprite>().spriteName = "ui_shop_down_best";
-                    // For INIT, the best count is placed in the "buy_total" label next to the
+                    // For BEST, the best count is placed in the "buy_total" label next to the
                     // best-score condition sprite.
                     GameObject.Find("buy_total").GetComponent<UILabel>().text = Singleton<GameData>.Instance.CharacterPath[charID].BestCount.ToString();
                     GameObject.Find("buy_total").GetComponent<UILabel>().transform.localPosition = new Vector3(281, -355, 0);
