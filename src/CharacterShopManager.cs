@@ -822,23 +822,23 @@ public class CharacterShopManager : MonoBehaviour
                     // two digits come after the dot, and the rest is split by 60. For example,
                     // 6150 prints as "1:01.50".
                     int Score = charInfo.ConditionCount;
-                    int sec = Score%100;
-                    int min = (Score/100%60);
-                    int hour = (Score/100/60);
+                    int mil = Score%100;
+                    int sec = (Score/100%60);
+                    int min = (Score/100/60);
                     
-                    string strSec = min.ToString();
-                    if (min < 10)
+                    string strSec = sec.ToString();
+                    if (sec < 10)
                     {
-                        strSec = "0" + min;
+                        strSec = "0" + sec;
                     }
 
-                    string strMil = sec.ToString();
-                    if (sec < 10)
+                    string strMil = mil.ToString();
+                    if (mil < 10)
                     {
                         strMil = "0" + strMil;
                     }
 
-                    string score = (hour) + ":" + strSec + "." + strMil;
+                    string score = (min) + ":" + strSec + "." + strMil;
                     charShopUnlockTimeLabel.text = score;
                 }
                 else if (charInfo.unlockType == GameData.UNLOCK_TYPE.WAVE)
@@ -1212,23 +1212,23 @@ public class CharacterShopManager : MonoBehaviour
         }
         else
         {
-            int sec = Score%100;
-            int min = (Score/100%60);
-            int hour = (Score/100/60);
+            int mil = Score%100;
+            int sec = (Score/100%60);
+            int min = (Score/100/60);
             
-            string strSec = min.ToString();
-            if (min < 10)
+            string strSec = sec.ToString();
+            if (sec < 10)
             {
-                strSec = "0" + min;
+                strSec = "0" + sec;
             }
 
-            string strMil = sec.ToString();
-            if (sec < 10)
+            string strMil = mil.ToString();
+            if (mil < 10)
             {
                 strMil = "0" + strMil;
             }
 
-            string score = (hour) + ":" + strSec + "." + strMil;
+            string score = (min) + ":" + strSec + "." + strMil;
             bestLabel.text = score;
         }
         
