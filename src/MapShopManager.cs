@@ -129,16 +129,16 @@ public class MapShopManager : MonoBehaviour
             hideMapBuyButton();
         }
 
-        GameData.MAP_ID aa = Singleton<GameData>.Instance.SelectMap;
-        aa--;
+        GameData.MAP_ID mapID = Singleton<GameData>.Instance.SelectMap;
+        mapID--;
         // Going left from the first map wraps to MAP_CEMETERY.
-        if ((int)aa < 0)
+        if ((int)mapID < 0)
         {
-            aa = GameData.MAP_ID.MAP_CEMETERY;
+            mapID = GameData.MAP_ID.MAP_CEMETERY;
         }
 
-        Singleton<GameData>.Instance.SelectMap = aa;
-        selectedMap(aa);
+        Singleton<GameData>.Instance.SelectMap = mapID;
+        selectedMap(mapID);
     }
 
     public void onMapShopRightButtonTouch()
@@ -151,18 +151,18 @@ public class MapShopManager : MonoBehaviour
             hideMapBuyButton();
         }
 
-        GameData.MAP_ID aa = Singleton<GameData>.Instance.SelectMap;
-        aa++;
+        GameData.MAP_ID mapID = Singleton<GameData>.Instance.SelectMap;
+        mapID++;
         
         // Index 7 and above wraps to MAP_CITY; this assumes seven maps, 0 through 6, with
         // MAP_CEMETERY last.
-        if ((int)aa >= 7)
+        if ((int)mapID >= 7)
         {
-            aa = GameData.MAP_ID.MAP_CITY;
+            mapID = GameData.MAP_ID.MAP_CITY;
         }
 
-        Singleton<GameData>.Instance.SelectMap = aa;
-        selectedMap(aa);
+        Singleton<GameData>.Instance.SelectMap = mapID;
+        selectedMap(mapID);
     }
 
     public void selectedMap(GameData.MAP_ID mapID)
