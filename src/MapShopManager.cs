@@ -190,9 +190,9 @@ public class MapShopManager : MonoBehaviour
             MapCoinBuyLabel.GetComponent<UILabel>().text = Singleton<GameData>.Instance.MapPath[mapID].price.ToString();
         }
 
-        // Language value 0 and the Chinese and Japanese settings use the MapName object; all
+        // Korean and the Chinese and Japanese settings use the MapName object; all
         // others use MapNameEnglish.
-        if ((int)Singleton<LanguageMgr>.Instance.LanguageType == 0 || 
+        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN || 
             Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_CHINESE_SCH ||
             Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_CHINESE_TCH ||
             Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_JAPANESE)
