@@ -70,7 +70,7 @@ public class CoinShopManager : MonoBehaviour {
     /// touch on the "Camera" object. Touch stays off until this finishes, so stopping the coroutine
     /// early leaves input disabled.
     /// </summary>
-    private IEnumerator NeedGemAction(float fTime, UILabel gemLabel, GameObject coinOn)
+    private IEnumerator NeedGemAction(float fTime, UILabel gemLabel, GameObject gemOn)
     {
         float nowTime = 0;
 
@@ -81,7 +81,7 @@ public class CoinShopManager : MonoBehaviour {
                 gemLabel.color = Color.white;
 
                 gemLabel.GetComponent<TweenColor>().enabled = false;
-                coinOn.SetActive(false);
+                gemOn.SetActive(false);
 
                 GameObject.Find("Camera").GetComponent<UICamera>().useTouch = true;
 
