@@ -147,8 +147,7 @@ public class CollectionManager : MonoBehaviour {
 
             if (infoData.isActive && infoData.skinList.Count > 1)
             {
-                int j = infoData.skinList.Count - 1;
-                max += j;
+                max += infoData.skinList.Count - 1;
             }
         }
 
