@@ -81,9 +81,9 @@ public class SelectModeManager : MonoBehaviour {
 
 		id++;
 		
-		// The wrap limit 5 is hard-coded. It must match the highest MODE_ID value, or some modes
-		// are skipped or the index runs past the last mode.
-		if ( (int)id > 5 )
+		// Stepping past HARD, the last mode offered, wraps round to NORMAL. REALTIME follows HARD
+		// in MODE_ID but is never offered here.
+		if ( id > GameData.MODE_ID.HARD )
 		{
 			id = GameData.MODE_ID.NORMAL;
 		}
@@ -172,9 +172,9 @@ public class SelectModeManager : MonoBehaviour {
 				Singleton<GameData>.Instance.UIMgr.GetComponent<UISpriteMgr>().playBGM();
 		}
 
-        // Language 0 uses the "_ko" name sprites; every other language falls back to the "_en"
+        // Korean uses the "_ko" name sprites; every other language falls back to the "_en"
         // sprites.
-        if (Singleton<LanguageMgr>.Instance.LanguageType == 0)
+        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.LANGUAGE_KOREAN)
 		{
 			ModeName.SetActive( true );
 
