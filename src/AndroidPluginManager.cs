@@ -141,8 +141,8 @@ public class AndroidPluginManager : MonoBehaviour
     }    
     
     /// <summary>
-    /// The NORMAL board always receives the score; the selected mode's board gets it as well, so in
-    /// NORMAL or any unlisted mode the score is posted to NORMAL twice.
+    /// The NORMAL board receives the score in every mode but time attack; the selected mode's
+    /// board gets it as well, so in NORMAL or any unlisted mode the score is posted to NORMAL twice.
     /// </summary>
     public void AndroidPluginSetLeaderboard(int score)                                          
     {
