@@ -24,7 +24,7 @@ public class GameData : Singleton<GameData>
 		CHAR_SWORDMAN, CHAR_SANTA, CHAR_SURFER, CHAR_VOLLEYBALL, CHAR_SECRETAGENT,						//45
 		/// <summary>
 		/// This row holds three entries, so the totals noted at the end of the following rows are
-		/// off by three. For example, CHAR_BILLIONAIRE is 48, not 46.
+		/// off by two. For example, CHAR_MAX is 76, not 74.
 		/// </summary>
 		CHAR_FRANKENSTEIN, CHAR_MUMMY, CHAR_ZOMBIE, 
 		CHAR_BILLIONAIRE, CHAR_BGIRL, CHAR_GLADIATOR, CHAR_MADSCIENTIST, 								//50
