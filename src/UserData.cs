@@ -470,13 +470,13 @@ public class UserData : Singleton<UserData> {
 	public void updateMapUnlock(GameData.MAP_ID mapID) {
 		_mapDictionary[mapID] = true;
 		Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.USER_MAP, Singleton<SaveData>.Instance.getDictionaryToString(_mapDictionary));
-		// Pet entries are stored as "owned/count" strings; unlocking writes "1/0", so a pet that
-		// is unlocked again has its evolution count reset to zero.
 		Singleton<SaveData>.Instance.updateSaveData();
 	}
 	
 	// ペット解除
 	public void updatePetUnlock(GameData.PET_ID petID) {
+		// Pet entries are stored as "owned/count" strings; unlocking writes "1/0", so a pet that
+		// is unlocked again has its evolution count reset to zero.
 		_petDictionary[petID] = "1/0";
 		Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.USER_PET, Singleton<SaveData>.Instance.getDictionaryToString(_petDictionary));
 		Singleton<SaveData>.Instance.updateSaveData();
