@@ -741,11 +741,11 @@ public class CharacterShopManager : MonoBehaviour
                         GameObject.Find(name + (i + 1) + "_off").GetComponent<UISprite>().enabled = false;
                     }
 
-                    int iPrincessJumpCnt = Singleton<UserData>.Instance.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_KUNGFU];
+                    int iCharKungfuCnt = Singleton<UserData>.Instance.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_KUNGFU];
                     for (int i = 0; i < charInfo.ConditionCount; i++)
                     {
                         string name = "buy_condition";
-                        if (i < iPrincessJumpCnt)
+                        if (i < iCharKungfuCnt)
                         {
                             GameObject.Find(name + (i + 1) + "_on").GetComponent<UISprite>().enabled = true;
                         }
@@ -760,8 +760,8 @@ public class CharacterShopManager : MonoBehaviour
                     GameObject.Find("shopDownCondition").GetComponent<UISprite>().spriteName = "ui_shop_down_gameover";
                     GameObject.Find("buy_total").GetComponent<UILabel>().enabled = false;
                     ShopConditionCountPanel.SetActive(true);
-                    int iCharacterKunburnURLCount = Singleton<UserData>.Instance.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_SPECIAL];
-                    GameObject.Find("buy_condition_label").GetComponent<UILabel>().text = iCharacterKunburnURLCount + "/" + charInfo.ConditionCount;
+                    int iCharSpecialCnt = Singleton<UserData>.Instance.conditionDictionary[GameData.CHAR_CONDITION.CONDITION_SPECIAL];
+                    GameObject.Find("buy_condition_label").GetComponent<UILabel>().text = iCharSpecialCnt + "/" + charInfo.ConditionCount;
                 }
                 else if (charInfo.unlockType == GameData.UNLOCK_TYPE.MAP)
                 {
