@@ -105,7 +105,7 @@ public class CollectionManager : MonoBehaviour {
         // Loops over character IDs 0 to 75, skipping the CHAR_NON and CHAR_MAX sentinels. Skin 0
         // is the default skin and is never counted as collected, nor are the skins of inactive
         // characters, which the maximum leaves out too.
-        for (int i = 0; i < 76; i++)
+        for (int i = 0; i < (int)GameData.CHAR_ID.CHAR_MAX; i++)
         {
             GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
 
@@ -136,7 +136,7 @@ public class CollectionManager : MonoBehaviour {
     {
         int max = 0;
 
-        for (int i = 0; i < 76; i++)
+        for (int i = 0; i < (int)GameData.CHAR_ID.CHAR_MAX; i++)
         {
             GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
 
@@ -161,7 +161,7 @@ public class CollectionManager : MonoBehaviour {
 
         Singleton<UserData>.Instance.updateIconNew(GameData.ICON_ID.ICON_CHAR_COLLECTION);
 
-        for (int i = 0; i < 76; i++)
+        for (int i = 0; i < (int)GameData.CHAR_ID.CHAR_MAX; i++)
         {
             GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
 
@@ -190,7 +190,7 @@ public class CollectionManager : MonoBehaviour {
         Singleton<UserData>.Instance.updateIconNew(GameData.ICON_ID.ICON_PET_COLLECTION);
         collectionTitleSprite.spriteName = "ui_collection_pet_title";
 
-        for (int i = 0; i < 32; i++)
+        for (int i = 0; i < (int)GameData.PET_ID.PET_MAX; i++)
         {
             GameData.PET_ID petID = (GameData.PET_ID)i;
 
@@ -358,7 +358,7 @@ public class CollectionManager : MonoBehaviour {
 
         int count = 0;
 
-        for (int i = 0; i < 76; i++)
+        for (int i = 0; i < (int)GameData.CHAR_ID.CHAR_MAX; i++)
         {
             GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
             
@@ -601,7 +601,7 @@ public class CollectionManager : MonoBehaviour {
             {
                 int count = 0;
 
-                for (int i = 0; i < 76; i++)
+                for (int i = 0; i < (int)GameData.CHAR_ID.CHAR_MAX; i++)
                 {
                     GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
 
@@ -660,7 +660,7 @@ public class CollectionManager : MonoBehaviour {
             {
                 int count = 0;
 
-                for (int i = 0; i < 76; i++)
+                for (int i = 0; i < (int)GameData.CHAR_ID.CHAR_MAX; i++)
                 {
                     GameData.CHAR_ID charID = (GameData.CHAR_ID)i;
 
