@@ -443,8 +443,8 @@ public class GameMgr : MonoBehaviour
 	{
 		// upgradeDictionary level is zero-based, so the +1 and -1 cancel and the level indexes
 		// abillityList directly.
-		int medalLv	= Singleton<UserData>.Instance.upgradeDictionary[GameData.UPGRADE_TYPE.HARD_MODE] + 1;
-		_nowGauge	= Singleton<GameData>.Instance.abillityList[medalLv - 1];
+		int hardModeLevel	= Singleton<UserData>.Instance.upgradeDictionary[GameData.UPGRADE_TYPE.HARD_MODE] + 1;
+		_nowGauge	= Singleton<GameData>.Instance.abillityList[hardModeLevel - 1];
 
 		for( int i = 0; i < GuageBarList.Count; i++ )
 		{
@@ -453,7 +453,7 @@ public class GameMgr : MonoBehaviour
 
 		// The hard gauge spans several bars of 1.0 each. For example 2.4 fills bars 0 and 1 and
 		// sets bar 2 to 0.4. GuageBarList must hold at least ceil(value) entries.
-		float guageCount	= Singleton<GameData>.Instance.abillityList[medalLv - 1];
+		float guageCount	= Singleton<GameData>.Instance.abillityList[hardModeLevel - 1];
 		int barIndex		= 0;
 		while( true )
 		{
@@ -605,14 +605,14 @@ public class GameMgr : MonoBehaviour
 
 	private void _addHardModeGaugeBar( float add )
 	{
-		int medalLv = Singleton<UserData>.Instance.upgradeDictionary[GameData.UPGRADE_TYPE.HARD_MODE] + 1;
-		float guage = Singleton<GameData>.Instance.abillityList[medalLv - 1];
+		int hardModeLevel = Singleton<UserData>.Instance.upgradeDictionary[GameData.UPGRADE_TYPE.HARD_MODE] + 1;
+		float maxGauge = Singleton<GameData>.Instance.abillityList[hardModeLevel - 1];
 
 		// The gauge is capped at the total for the current upgrade level.
 		_nowGauge += add;
-		if( _nowGauge >= guage )
+		if( _nowGauge >= maxGauge )
 		{
-			_nowGauge	= guage; 
+			_nowGauge	= maxGauge; 
 		}
 
 		_updateHardModeGuage();
@@ -1105,12 +1105,12 @@ public class GameMgr : MonoBehaviour
 	public void onDashButtonTouch()
 	{
 		int itemPrice		= Singleton<GameData>.Instance.gameItemInfoDic[GameData.GAME_ITEM.ELEVATOR].price;
-		int rumblingMaxCount	= Singleton<GameData>.Instance.ELEVATOR_MAX_COUNT;
+		int elevatorMaxCount	= Singleton<GameData>.Instance.ELEVATOR_MAX_COUNT;
 		// Coins are charged only after the dash has started. Without enough coins the coin shop
 		// opens instead.
 		if( Singleton<UserData>.Instance.coinCount >= itemPrice )
 		{
-			_dashMaxCount	= rumblingMaxCount;
+			_dashMaxCount	= elevatorMaxCount;
 			_onStartDash();
 			Singleton<UserData>.Instance.coinCount	= Singleton<UserData>.Instance.coinCount - itemPrice;
 			Singleton<UserData>.Instance.updateCoinCount();
@@ -1126,10 +1126,10 @@ public class GameMgr : MonoBehaviour
 	public void onDashHighButtonTouch()
 	{	
 		int itemPrice		= Singleton<GameData>.Instance.gameItemInfoDic[GameData.GAME_ITEM.ELEVATOR_HIGH].price;
-		int rumblingMaxCount	= Singleton<GameData>.Instance.ELEVATOR_HIGH_MAX_COUNT;
+		int elevatorMaxCount	= Singleton<GameData>.Instance.ELEVATOR_HIGH_MAX_COUNT;
 		if( Singleton<UserData>.Instance.coinCount >= itemPrice )
 		{
-			_dashMaxCount	= rumblingMaxCount;
+			_dashMaxCount	= elevatorMaxCount;
 			_onStartDash();
 			Singleton<UserData>.Instance.coinCount	= Singleton<UserData>.Instance.coinCount - itemPrice;
 			Singleton<UserData>.Instance.updateCoinCount();
@@ -1400,8 +1400,8 @@ public class GameMgr : MonoBehaviour
 			sMsec		= "0" + sMsec;
 		}
 		
-		string strCount		= min.ToString() + ":" + sSec + "." + sMsec;
-		timeModeLabel.text	= strCount;
+		string strTime		= min.ToString() + ":" + sSec + "." + sMsec;
+		timeModeLabel.text	= strTime;
 	}
 
 	//===============================================================
@@ -2563,7 +2563,7 @@ public class GameMgr : MonoBehaviour
 			
 			// Scores are checked from highest down, so the first threshold met gives the medal.
 			// The three arrays line up by position and have 17 entries to match max.
-			int[] listArrayTime	= {800, 700, 600, 500, 450, 440, 420, 400, 350, 300, 270,250, 200, 150, 120, 100, 50};
+			int[] listArrayScore	= {800, 700, 600, 500, 450, 440, 420, 400, 350, 300, 270,250, 200, 150, 120, 100, 50};
 			
 			string[] listArrayMedal	= {"medal_rainbow", "medal_rainbow", "medal_rainbow", "medal_rainbow", "medal_diamond", "medal_diamond",
 				"medal_diamond", "medal_diamond", "medal_gold", "medal_gold", "medal_gold", "medal_gold",
@@ -2574,7 +2574,7 @@ public class GameMgr : MonoBehaviour
 			
 			for( int i = 0; i < max; i++ )
 			{
-				if( Singleton<GameData>.Instance.Score >= listArrayTime[i] )
+				if( Singleton<GameData>.Instance.Score >= listArrayScore[i] )
 				{
 					Medal.GetComponent<UISprite>().spriteName = listArrayMedal[i];
 
@@ -2594,7 +2594,7 @@ public class GameMgr : MonoBehaviour
 			Debug.Log("medal : " + Medal.GetComponent<UISprite>().name );
 			int max						= 17;
 
-			int[] listArrayTime	= {700, 600, 500, 400, 360, 340, 320, 300, 260, 240, 220, 200, 150, 120, 100, 80, 50};
+			int[] listArrayScore	= {700, 600, 500, 400, 360, 340, 320, 300, 260, 240, 220, 200, 150, 120, 100, 80, 50};
 
 			string[] listArrayMedal	= {"medal_rainbow", "medal_rainbow", "medal_rainbow", "medal_rainbow", "medal_diamond", "medal_diamond",
 				"medal_diamond", "medal_diamond", "medal_gold", "medal_gold", "medal_gold", "medal_gold",
@@ -2605,7 +2605,7 @@ public class GameMgr : MonoBehaviour
 
 			for( int i = 0; i < max; i++ )
 			{
-				if( Singleton<GameData>.Instance.Score >= listArrayTime[i] )
+				if( Singleton<GameData>.Instance.Score >= listArrayScore[i] )
 				{
 					Medal.GetComponent<UISprite>().spriteName = listArrayMedal[i];
 
@@ -2620,13 +2620,13 @@ public class GameMgr : MonoBehaviour
 			MedalHard.GetComponent<UISprite>().spriteName	= "medal_hard_bronze";
 
 			// Hard mode picks one of four medals and returns no share text.
-			int[] listArrayTime	= {600, 400, 200, 100};
+			int[] listArrayScore	= {600, 400, 200, 100};
 			
 			string[] listArrayMedal	= {"medal_hard_rainbow", "medal_hard_diamond", "medal_hard_gold", "medal_hard_silver"};
 			
-			for( int i = 0; i < listArrayTime.Length; i++ )
+			for( int i = 0; i < listArrayScore.Length; i++ )
 			{
-				if( Singleton<GameData>.Instance.Score >= listArrayTime[i] )
+				if( Singleton<GameData>.Instance.Score >= listArrayScore[i] )
 				{
 					MedalHard.GetComponent<UISprite>().spriteName = listArrayMedal[i];
 					
@@ -2642,7 +2642,7 @@ public class GameMgr : MonoBehaviour
 			Debug.Log("medal : " + Medal.GetComponent<UISprite>().name );
 			int max						= 17;
 
-			int[] listArrayTime	= {1000, 900, 800, 700, 650, 600, 550, 500, 450, 400, 350, 300, 250, 200, 150, 100, 50};
+			int[] listArrayScore	= {1000, 900, 800, 700, 650, 600, 550, 500, 450, 400, 350, 300, 250, 200, 150, 100, 50};
 
 			string[] listArrayMedal	= {"medal_rainbow", "medal_rainbow", "medal_rainbow", "medal_rainbow", "medal_diamond", "medal_diamond",
 				"medal_diamond", "medal_diamond", "medal_gold", "medal_gold", "medal_gold", "medal_gold",
@@ -2653,7 +2653,7 @@ public class GameMgr : MonoBehaviour
 
 			for( int i = 0; i < max; i++ )
 			{
-				if( Singleton<GameData>.Instance.Score >= listArrayTime[i] )
+				if( Singleton<GameData>.Instance.Score >= listArrayScore[i] )
 				{
 					Medal.GetComponent<UISprite>().spriteName = listArrayMedal[i];
 
