@@ -801,18 +801,18 @@ public class UserData : Singleton<UserData> {
 		}
 
 		// レベルミッション
-		foreach (KeyValuePair<GameData.MISSION_TYPE, string> missionData in _missionLevelDictionary) {
+		foreach (KeyValuePair<GameData.MISSION_TYPE, string> entry in _missionLevelDictionary) {
 			// CHAR_TOTAL is left out of the badge check. The break stops at the first level
 			// mission that can be claimed, because a single one is enough to light the badge.
-			if (missionData.Key != GameData.MISSION_TYPE.CHAR_TOTAL) {
-				MissionData data = getMissionData (missionData.Key);
+			if (entry.Key != GameData.MISSION_TYPE.CHAR_TOTAL) {
+				MissionData data = getMissionData (entry.Key);
 
 				int level = data.level;	
 				int count = data.count;
 				// This guard skips a mission whose level already equals the number of defined
 				// entries, so [level] stays in range.
-				if (level + 1 <= Singleton<GameData>.Instance.MissionPath [missionData.Key].Count) {
-					int requireCount = Singleton<GameData>.Instance.MissionPath [missionData.Key] [level].count;
+				if (level + 1 <= Singleton<GameData>.Instance.MissionPath [entry.Key].Count) {
+					int requireCount = Singleton<GameData>.Instance.MissionPath [entry.Key] [level].count;
 					if (count >= requireCount) {
 						isLevelComplete = true;
 						break;
