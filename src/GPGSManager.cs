@@ -631,7 +631,7 @@ public class GPGSManager : RealTimeMultiplayerListener {
         GameData.PET_ID tempPetID = Singleton<GameData>.Instance.SelectPet;
         int tempWin = _playerInfo.winCount;
         int tempLose = _playerInfo.loseCount;
-        JsonData readyData = new JsonData();
+        JsonData myData = new JsonData();
 
         string sGPGS_DATA_TYPE = (Convert.ToInt32(GPGS_DATA_TYPE.SEND_MY_DATA)).ToString();
         string sInt_CHAR_ID = (Convert.ToInt32(tempCharID)).ToString();
@@ -643,36 +643,36 @@ public class GPGSManager : RealTimeMultiplayerListener {
         // key throws here and nothing is sent.
         string sInt_tempSkin = Singleton<UserData>.Instance.charSkinSelectDictionary[tempCharID].ToString();
 
-        readyData["type"] = sGPGS_DATA_TYPE;
-        readyData["char"] = sInt_CHAR_ID;
-        readyData["pet"] = sInt_PET_ID;
-        readyData["win"] = sInt_tempWin;
-        readyData["lose"] = sInt_tempLose;
-        readyData["name"] = sinit_tempName;
-        readyData["skin"] = sInt_tempSkin;
+        myData["type"] = sGPGS_DATA_TYPE;
+        myData["char"] = sInt_CHAR_ID;
+        myData["pet"] = sInt_PET_ID;
+        myData["win"] = sInt_tempWin;
+        myData["lose"] = sInt_tempLose;
+        myData["name"] = sinit_tempName;
+        myData["skin"] = sInt_tempSkin;
 
         Debug.Log(string.Format("GPGS SEND" + "   TYPE = {0}" + "  CHAR = {1}" + "  PET = {2}" + "  WIN = {3}" + "  LOSE = {4}" + "  NAME = {5}",
                                  sGPGS_DATA_TYPE, sInt_CHAR_ID, sInt_PET_ID, sInt_tempWin, sInt_tempLose, sinit_tempName));
         Debug.Log("GPGS SEND MY DATA COMPLETE");
-        getInstance().sendMessage(readyData.ToJson());
+        getInstance().sendMessage(myData.ToJson());
     }
 
     // 상대방 플레이 준비 체크
     public void sendCheckReady() {
-        JsonData checkInSendData = new JsonData();
-        checkInSendData["type"] = (Convert.ToInt32(GPGS_DATA_TYPE.CHECK_READY)).ToString();
-        getInstance().sendMessage(checkInSendData.ToJson());
+        JsonData checkReadySendData = new JsonData();
+        checkReadySendData["type"] = (Convert.ToInt32(GPGS_DATA_TYPE.CHECK_READY)).ToString();
+        getInstance().sendMessage(checkReadySendData.ToJson());
     }
 
     // 플레이 데이터 보냄
     public void sendPlayData() {
         CONTINUE_TYPE tempContinueType = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Player.GetComponent<PlayerMove>().continueType;
-        JsonData readyData = new JsonData();
-        readyData["type"] = Convert.ToInt32(GPGS_DATA_TYPE.PLAY_DATA).ToString();
-        readyData["continue"] = Convert.ToInt32(tempContinueType).ToString();
+        JsonData playData = new JsonData();
+        playData["type"] = Convert.ToInt32(GPGS_DATA_TYPE.PLAY_DATA).ToString();
+        playData["continue"] = Convert.ToInt32(tempContinueType).ToString();
         // The opponent receives the total stair count and the continue type, not a per-step delta.
-        readyData["cnt"] = Singleton<GameData>.Instance.StaircaseCount.ToString();
-        getInstance().sendMessage(readyData.ToJson());
+        playData["cnt"] = Singleton<GameData>.Instance.StaircaseCount.ToString();
+        getInstance().sendMessage(playData.ToJson());
     }
 
     // 상대방 재경기 요청
@@ -697,15 +697,15 @@ public class GPGSManager : RealTimeMultiplayerListener {
     }
 
     private void _sendReceivePlayerDataComplete() {
-        JsonData checkInSendData = new JsonData();
-        checkInSendData["type"] = (Convert.ToInt32(GPGS_DATA_TYPE.SEND_MY_DATA_COMPLETE)).ToString();
-        sendMessage(checkInSendData.ToJson());
+        JsonData myDataCompleteSendData = new JsonData();
+        myDataCompleteSendData["type"] = (Convert.ToInt32(GPGS_DATA_TYPE.SEND_MY_DATA_COMPLETE)).ToString();
+        sendMessage(myDataCompleteSendData.ToJson());
     }
 
     private void _sendReadyComplete() {
-        JsonData checkInSendData = new JsonData();
-        checkInSendData["type"] = (Convert.ToInt32(GPGS_DATA_TYPE.CHECK_READY_COMPLETE)).ToString();
-        sendMessage(checkInSendData.ToJson());
+        JsonData readyCompleteSendData = new JsonData();
+        readyCompleteSendData["type"] = (Convert.ToInt32(GPGS_DATA_TYPE.CHECK_READY_COMPLETE)).ToString();
+        sendMessage(readyCompleteSendData.ToJson());
     }
 
     private void _sendRequestRematchComplete() {
