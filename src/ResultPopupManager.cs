@@ -293,8 +293,8 @@ public class ResultPopupManager : MonoBehaviour
 				if( bestSec < 10)
 					szBestSec = "0" + bestSec;
 
-				string BestScore = minute.ToString() + ":" + szBestSec + "." + bestMs.ToString("00");
-				BestScoreLabel.text = BestScore;
+				string szBestTime = minute.ToString() + ":" + szBestSec + "." + bestMs.ToString("00");
+				BestScoreLabel.text = szBestTime;
 			}
 			else if( Singleton<GameData>.Instance.SelectMode == GameData.MODE_ID.WAVE)
 			{
