@@ -569,12 +569,12 @@ public class PlayerMove : MonoBehaviour
 	
 	void _checkKickBest(){
 		// Kicks the best-score marker exactly when the current count equals the stored best;
-		// negative x scale means facing turned.
+		// negative x scale means facing left.
 		if(Singleton<GameData>.Instance.StaircaseCount == Singleton<UserData>.Instance.BestScore){
-			bool isTurn = false;
+			bool isLeft = false;
 			if(_playerTransform.localScale.x < 0)
-				isTurn = true;
-			Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().kickBestObject(true, isTurn);
+				isLeft = true;
+			Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().kickBestObject(true, isLeft);
 		}
 	}
 
