@@ -376,8 +376,8 @@ public class PlayerEnemyMove : MonoBehaviour
             }
             
             bool turn = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount].turn;
-            Vector2 stairPivot = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().StaircaseSize;
-            Vector3? nextStonePos = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount + 1].objBlock.transform.position - new Vector3(0, stairPivot.y / 2, 0);
+            Vector2 stairSize = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().StaircaseSize;
+            Vector3? nextStonePos = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount + 1].objBlock.transform.position - new Vector3(0, stairSize.y / 2, 0);
 
             // The branches are reversed on purpose: on a turn block CharacterUp is given turn=true
             // and on a straight block CharacterTurn is given false, so both end in the drop
@@ -400,12 +400,12 @@ public class PlayerEnemyMove : MonoBehaviour
             
             bool turn = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount].turn;
 
-            Vector2 stairPivot = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().StaircaseSize;
+            Vector2 stairSize = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().StaircaseSize;
             Vector3? nextStonePos = null;
             // Reads the next block's position only when that block's object exists.
             if (Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount + 1].objBlock != null)
             {
-                nextStonePos = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount + 1].objBlock.transform.position - new Vector3(0, stairPivot.y / 2, 0);
+                nextStonePos = Singleton<GameData>.Instance.GameMgr.GetComponent<GameMgr>().Stage.GetComponent<StageMgr>().listStageBlock[_nowStairsCount + 1].objBlock.transform.position - new Vector3(0, stairSize.y / 2, 0);
             }
 
             if (turn)
